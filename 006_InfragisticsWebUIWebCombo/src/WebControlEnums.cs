@@ -1,0 +1,5 @@
+using System.Web.UI;
+
+namespace Infragistics.WebUI.WebCombo
+{
+}

@@ -1,0 +1,50 @@
+using System;
+
+namespace Infragistics.WebUI.WebDataInput
+{
+	/// <summary>
+	/// Specifies the style preset for the <see cref="StringTextBoxBase.EditStylePreset"/> and  <see cref="StringTextBoxBase.EditButtonStylePreset"/> values of the associated <see cref="StringTextBoxBase"/> control.
+	/// </summary>
+	/// <remarks>
+	/// <p class="body">This help topic illustrates the settings obtained through the use of the pre-defined <see cref="StylePreset"/> enumeration values.</p>
+	/// </remarks>
+	/// <example>
+	/// <p class="body">The following code sample shows how to apply a style preset using Visual Basic.</p>
+	/// <code>[Visual Basic]
+	/// Sub Page_Load(sender As Object, e As EventArgs)
+	///     WebMaskEdit1.EditStylePreset = StylePreset.WindowsXPBlue
+	///     WebMaskEdit1.DisableStylePreset = StylePreset.Windows2000
+	/// End Sub</code>
+	/// </example>
+	public enum StylePreset
+	{
+		/// <summary>
+		/// No change is applied to the initial styles.
+		/// </summary>
+		NoChange = -1,
+		/// <summary>
+		/// Use the settings as defined in the default.css file.
+		/// </summary>
+		Default = 0,
+		/// <summary>
+		/// Apply a style preset resembling W2K style themes.
+		/// </summary>
+		Windows2000 = 1,
+		/// <summary>
+		/// Apply a style preset resembling W2K-XP style themes
+		/// </summary>
+		WindowsXPBlue = 2,
+		/// <summary>
+		/// Apply a style preset of Windows-style environment themes using thin 3D borders.
+		/// </summary>
+		Thin3DBorders = 3,
+		/// <summary>
+		/// Apply a style preset for Netscape and other W3C DOM browsers that does not support CSS2 standards.
+		/// </summary>
+		PopUpFlatBorders = 4,
+		/// <summary>
+		/// Apply a style preset that resembles W2K style themes except that beveled effects are used on the edges.
+		/// </summary>
+		PopUp3DBorders = 5,
+	}
+}
