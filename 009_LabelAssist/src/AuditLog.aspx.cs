@@ -43,7 +43,7 @@ namespace LabelAssist
 		protected Infragistics.WebUI.UltraWebGrid.ExcelExport.UltraWebGridExcelExporter UltraWebGridExcelExporter1;
 		protected System.Web.UI.WebControls.HyperLink InternalLabel;
 		protected System.Web.UI.WebControls.Image AlreRiaLogo;
-		protected LabelAssist.UserControls.AdminMenu AdminMenu1;
+		protected global::LabelAssist.UserControls.AdminMenu AdminMenu1;
 		#endregion "Web Controls"
 		#region "EventHandlers"
 		private void Page_Load(object sender, System.EventArgs e)

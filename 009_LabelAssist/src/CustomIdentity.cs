@@ -1,4 +1,4 @@
-using System.Collections; // for ArrayList class
+using System.Collections.Generic; // for List class
 
 namespace LabelAssist
 {
@@ -12,7 +12,7 @@ namespace LabelAssist
 		protected string sAuthType ="";
 		protected string sFirstName ="";
 		protected string sLastName ="";
-		protected ArrayList alRoles = new ArrayList();  
+		protected List<string> alRoles = new List<string>();  
 
 		public CustomIdentity(string name, bool fAuthenticated, string sAuthenticationType)
 		{
@@ -51,7 +51,7 @@ namespace LabelAssist
 			set {sLastName = value;}
 		}
 
-		public ArrayList Roles {
+		public List<string> Roles {
 			get	{return alRoles;}
 		}
 	}

@@ -33,7 +33,7 @@ namespace LabelAssist
 		protected System.Web.UI.WebControls.Button cmdUpdate;
 		protected System.Web.UI.WebControls.HyperLink InternalLabel;
 		protected System.Web.UI.WebControls.Image AlreRiaLogo;
-		protected LabelAssist.UserControls.AdminMenu AdminMenu1;
+		protected global::LabelAssist.UserControls.AdminMenu AdminMenu1;
 		string siteid=string.Empty;
 	
 		private void Page_Load(object sender, System.EventArgs e)

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Collections;
+using Microsoft.ApplicationBlocks.Data;
 
 namespace LabelAssist
 {

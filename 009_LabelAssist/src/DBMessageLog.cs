@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using LPSHandler;  // need to use SqlHelper.cs
+using Microsoft.ApplicationBlocks.Data;  // need to use SqlHelper.cs
 using System.Data.SqlClient;
 
 namespace LabelAssist

@@ -3,16 +3,6 @@ using System;
 namespace LabelAssist
 {
 	///<summary>
-	/// Enum to define message log type
-	///</summary>
-	public enum MessageLogType 
-	{
-		Audit,	//login/out LOG
-		App,	//Applicaiton LOG
-		Web		//HTTP/Web LOG
-	}
-
-	///<summary>
 	/// Hold message-logging related information
 	///</summary>
 	/// <remarks>

@@ -10,7 +10,7 @@ namespace LabelAssist
 	using Infragistics.WebUI.UltraWebGrid;
 	using LPSHandler;
 	using LantaNix.Logger;
-    using LabelAssist.UserControls;
+    using global::LabelAssist.UserControls;
 
 	/// <summary>
 	/// Summary description for Products.
