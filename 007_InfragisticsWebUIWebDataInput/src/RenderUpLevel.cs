@@ -503,6 +503,7 @@ namespace Infragistics.WebUI.WebDataInput
             spacing = val;
 
             val = 0;
+            Unit widthUnit;
             if (hasButtons)
             {
                 bufStyle.Merge(owner.ButtonsAppearance.ButtonStyle, true);
@@ -545,7 +546,7 @@ namespace Infragistics.WebUI.WebDataInput
                     buttonColorString = ColorTranslator.ToHtml(bufStyle.BackColor);
                 }
 
-                Unit widthUnit = bufStyle.Width;
+                widthUnit = bufStyle.Width;
                 if (owner.ButtonsAppearance.CustomButtonDisplay != ButtonDisplay.None)
                 {
                     val = 0;
@@ -733,7 +734,7 @@ namespace Infragistics.WebUI.WebDataInput
                 }
              }
 
-            Unit widthUnit = bufStyle.Width;
+            widthUnit = bufStyle.Width;
             // check Width
             if (widthUnit.IsEmpty && bufStyle.CssClass.Length == 0)
             {

@@ -504,9 +504,16 @@ namespace Infragistics.WebUI.Util.Serialization
 					return false;
 				if (!top)
 					return true;
-				bool appearance = (pd.Category ?? string.Empty).IndexOf("Appearance", StringComparison.OrdinalIgnoreCase) >= 0;
-				if (Preset == PresetType.Appearance && !appearance || Preset == PresetType.Behavior && appearance)
-					return false;
+				if (Preset != PresetType.All)
+				{
+					string category;
+					// A localized category whose strings don't ship throws once, then reads as its key (e.g. "LC_Appearance").
+					try { category = pd.Category; }
+					catch (System.Resources.MissingManifestResourceException) { category = pd.Category; }
+					bool appearance = (category ?? string.Empty).IndexOf("Appearance", StringComparison.OrdinalIgnoreCase) >= 0;
+					if (Preset == PresetType.Appearance && !appearance || Preset == PresetType.Behavior && appearance)
+						return false;
+				}
 				Type t = pd.PropertyType;
 				if (typeof(System.Web.UI.WebControls.Style).IsAssignableFrom(t))
 					return Styles;
