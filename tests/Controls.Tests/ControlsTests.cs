@@ -3,6 +3,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Web;
 using System.Web.UI;
 using Infragistics.WebUI.WebDataInput;
 using Infragistics.WebUI.WebDropDown;
@@ -89,7 +90,7 @@ public class ControlsTests
 	{
 		WebCalendar calendar = Calendar(new Page());
 		NameValueCollection post = new NameValueCollection();
-		post["cal"] = "<Calendar SelectedDate=\"2026-12-24\" VisibleMonth=\"2026-12-01\"/>";
+		post["cal"] = HttpUtility.UrlEncode("<Calendar SelectedDate=\"2026-12-24\" VisibleMonth=\"2026-12-01\"/>");
 		IPostBackDataHandler handler = calendar;
 		Assert.True(handler.LoadPostData("cal", post));
 		DateTime picked = DateTime.MinValue;
@@ -98,7 +99,7 @@ public class ControlsTests
 		Assert.Equal(new DateTime(2026, 12, 24), picked);
 		Assert.Equal(new DateTime(2026, 12, 14), calendar.SelectedDate);
 
-		post["cal"] = "<Calendar SelectedDate=\"2026-12-14\" VisibleMonth=\"2026-12-01\"/>";
+		post["cal"] = HttpUtility.UrlEncode("<Calendar SelectedDate=\"2026-12-14\" VisibleMonth=\"2026-12-01\"/>");
 		Assert.False(handler.LoadPostData("cal", post));
 	}
 }

@@ -17,9 +17,9 @@ namespace Infragistics.WebUI.WebSchedule
 	/// A month calendar. It renders the visible month as a table; a day's link picks that date,
 	/// the arrows show the previous or next month. With AutoPostBack.ValueChanged a picked day posts
 	/// back at once (RaisePostBackEvent with "yyyy-MM-dd"); otherwise the pick is written into the
-	/// calendar's client state, a hidden field named after UniqueID holding
-	/// <c>&lt;Calendar SelectedDate="yyyy-MM-dd" VisibleMonth="yyyy-MM-dd"/&gt;</c>, which the next
-	/// post-back hands to LoadPostData. Either way ValueChanged is raised with the picked date,
+	/// calendar's client state, a hidden field named after UniqueID holding, URL-encoded (so that
+	/// request validation lets it pass), <c>&lt;Calendar SelectedDate="yyyy-MM-dd"
+	/// VisibleMonth="yyyy-MM-dd"/&gt;</c>, which the next post-back hands to LoadPostData. Either way ValueChanged is raised with the picked date,
 	/// VisibleMonthChanged with the first day of a newly shown month; a handler may cancel or
 	/// replace the value.
 	/// </summary>
@@ -128,7 +128,7 @@ namespace Infragistics.WebUI.WebSchedule
 
 		bool IPostBackDataHandler.LoadPostData(string postDataKey, System.Collections.Specialized.NameValueCollection postCollection)
 		{
-			string state = postCollection[UniqueID];
+			string state = HttpUtility.UrlDecode(postCollection[UniqueID] ?? string.Empty);
 			if (string.IsNullOrEmpty(state))
 				return false;
 			XmlDocument doc = new XmlDocument();
@@ -211,7 +211,7 @@ namespace Infragistics.WebUI.WebSchedule
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, "hidden");
 			writer.AddAttribute(HtmlTextWriterAttribute.Name, UniqueID);
 			writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID + "_state");
-			writer.AddAttribute(HtmlTextWriterAttribute.Value, State(SelectedDate, VisibleMonth));
+			writer.AddAttribute(HtmlTextWriterAttribute.Value, HttpUtility.UrlEncode(State(SelectedDate, VisibleMonth)));
 			writer.RenderBeginTag(HtmlTextWriterTag.Input);
 			writer.RenderEndTag();
 			base.Render(writer);
@@ -255,10 +255,14 @@ namespace Infragistics.WebUI.WebSchedule
 					writer.AddAttribute(HtmlTextWriterAttribute.Align, "center");
 					writer.RenderBeginTag(HtmlTextWriterTag.Td);
 					string arg = day.ToString(DateFormat, CultureInfo.InvariantCulture);
-					string href = AutoPostBack.ValueChanged ? Link(arg)
-						: "javascript:void(document.getElementById('" + ClientID + "_state').value='"
-							+ State(day, month).Replace("\"", "\\x22") + "')";
-					writer.AddAttribute(HtmlTextWriterAttribute.Href, href);
+					if (AutoPostBack.ValueChanged)
+						writer.AddAttribute(HtmlTextWriterAttribute.Href, Link(arg));
+					else
+					{
+						writer.AddAttribute(HtmlTextWriterAttribute.Href, "#");
+						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, "document.getElementById('" + ClientID + "_state').value='"
+							+ HttpUtility.UrlEncode(State(day, month)) + "';this.style.fontWeight='bold';return false;");
+					}
 					writer.RenderBeginTag(HtmlTextWriterTag.A);
 					writer.Write(day.Day.ToString(CultureInfo.InvariantCulture));
 					writer.RenderEndTag();
