@@ -23,6 +23,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		internal const string promptDefault = "Drag a column header here to group by that column";
 		GridItemStyle bandLabelStyle = null;
 		GridItemStyle bandLabelStyleMerged = null;
+		internal UltraGridLayout lo;
 
 		#endregion Member Variables
 

@@ -155,9 +155,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				object column = this.ViewState["DataType"];
 				if (column != null)
-					return Type.GetType( (string) column);
+					return System.Type.GetType( (string) column);
 
-				return  Type.GetType("System.String");
+				return  System.Type.GetType("System.String");
 			}
 			set
 			{
@@ -1483,7 +1483,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					// try to resolve it.
 					Control c = RenderDHTMLGrid.FindControlNearGrid( this.Band.Layout.Grid, id ) ;
 					IProvidesEmbeddableEditor ic = c as IProvidesEmbeddableEditor ;
-					if ( ic != null && ic.CanEditType(Type.GetType( this.DataType )) )
+					if ( ic != null && ic.CanEditType(System.Type.GetType( this.DataType )) )
 						editorControl = ic;
 				}
 				
@@ -1513,7 +1513,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						}
 					}
 
-					if(control != null && control is IProvidesEmbeddableEditor && ((IProvidesEmbeddableEditor)control).CanEditType(Type.GetType(this.DataType))){
+					if(control != null && control is IProvidesEmbeddableEditor && ((IProvidesEmbeddableEditor)control).CanEditType(System.Type.GetType(this.DataType))){
 						editorControl = (IProvidesEmbeddableEditor)control ;
 
 						// A control whose first child is a grid is taken as the value list's
@@ -2089,7 +2089,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			string resultText = null;
 			// The text a Custom editor renders is returned as is, with no Format, Case or
 			// FieldLen. If the editor returns null, the normal text path is used instead.
-			if (this.Type == ColumnType.Custom && this.editorControl != null && this.editorControl.CanRenderType(Type.GetType(this.DataType)))
+			if (this.Type == ColumnType.Custom && this.editorControl != null && this.editorControl.CanRenderType(System.Type.GetType(this.DataType)))
 			{
 				resultText = this.editorControl.RenderValue(value);
 			}
