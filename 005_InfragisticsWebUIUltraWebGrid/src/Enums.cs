@@ -60,6 +60,4 @@ namespace Infragistics.WebUI.UltraWebGrid
 	public enum UltraGridLines { NotSet, Both, Horizontal, Vertical, None }
 	/// <summary>How the bands are shown.</summary>
 	public enum ViewType { Flat, Hierarchical, OutlookGroupBy }
-	/// <summary>Which style an IResolveStyles resolves.</summary>
-	public enum StyleContext { Row, Header, Footer }
 }

@@ -19,21 +19,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public UltraGridRow Row;
 	}
 
-	/// <summary>Receives the grid's rows when the grid is exported.</summary>
-	public interface IUltraGridExporter
-	{
-		void BeginExport(UltraGridLayout exportLayout, RowsCollection rows);
-		void ProcessRow(UltraGridRow row, ProcessRowParams processRowParams);
-		void EndExport(bool cancelled);
-	}
-
-	/// <summary>Resolves the style a row, header or footer of a column is shown with.</summary>
-	public interface IResolveStyles
-	{
-		StyleContext Context { get; set; }
-		GridItemStyle Resolve(object item);
-	}
-
 	/// <summary>
 	/// The grid's own part: its layout and state, binding, view state, the post-back entry points
 	/// and the events raised while the posted changes are processed.
