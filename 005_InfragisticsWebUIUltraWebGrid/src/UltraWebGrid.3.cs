@@ -523,6 +523,24 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		#endregion
 
+		#region Rendering
+
+		/// <summary>Names the hidden field, and registers the client script and the post-back function.</summary>
+		protected override void OnPreRender(EventArgs e)
+		{
+			base.OnPreRender(e);
+			lo.Name = ClientID.Replace("_", "x");
+			Page.ClientScript.RegisterClientScriptInclude(typeof(UltraWebGrid), RenderDHTMLGrid.ScriptResource, RenderDHTMLGrid.ScriptUrl(this));
+			Page.ClientScript.GetPostBackEventReference(this, "");
+		}
+
+		protected override void Render(HtmlTextWriter writer)
+		{
+			new RenderDHTMLGrid(this).Render(writer);
+		}
+
+		#endregion
+
 		#region View state
 
 		protected override void TrackViewState()

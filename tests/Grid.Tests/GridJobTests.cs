@@ -10,7 +10,7 @@ namespace Grid.Tests
 	// the client and posted back, paged, and set up in InitializeLayout.
 	public class GridJobTests
 	{
-		static DataSet Customers(int count)
+		internal static DataSet Customers(int count)
 		{
 			DataTable table = new DataTable("Customer");
 			table.Columns.Add("KPIID", typeof(int));
