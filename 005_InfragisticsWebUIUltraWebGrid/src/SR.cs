@@ -67,13 +67,4 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 		}
 	}
-
-	/// <summary>Names the licence of the grid's Excel exporter.</summary>
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class UltraGridExcelExporterLicenseAttribute : Attribute
-	{
-		private string componentName;
-		public UltraGridExcelExporterLicenseAttribute(string componentName) { this.componentName = componentName; }
-		public string ComponentName { get { return componentName; } }
-	}
 }
