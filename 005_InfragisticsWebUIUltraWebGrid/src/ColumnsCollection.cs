@@ -6,7 +6,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	using Infragistics.WebUI.Shared;
 
 	/// <summary>The columns of a band, found by index or by key.</summary>
-	public class ColumnsCollection : KeyedObjectCollectionBase, IStateManager
+	public class ColumnsCollection : KeyedObjectCollectionBase, IStateManager, IList
 	{
 		private UltraGridBand band;
 		private bool isTrackingViewState;
@@ -42,6 +42,24 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public void RemoveAt(int index, bool logChange) { InternalRemoveAt(index); }
 
 		public void Clear() { InternalClear(); }
+
+		#region IList (how the page parser fills the columns declared in markup)
+
+		object IList.this[int index] { get { return this[index]; } set { throw new NotSupportedException(); } }
+		bool IList.IsFixedSize { get { return false; } }
+		bool IList.IsReadOnly { get { return false; } }
+		int IList.Add(object item) { Add((UltraGridColumn)item); return Count - 1; }
+		void IList.Clear() { Clear(); }
+		bool IList.Contains(object item) { return IndexOf(item as UltraGridColumn) >= 0; }
+		int IList.IndexOf(object item) { return IndexOf(item as UltraGridColumn); }
+		void IList.Insert(int index, object item) { Insert(index, (UltraGridColumn)item, true); }
+		void IList.Remove(object item) { int i = IndexOf(item as UltraGridColumn); if (i >= 0) RemoveAt(i, true); }
+		void IList.RemoveAt(int index) { RemoveAt(index, true); }
+		bool ICollection.IsSynchronized { get { return false; } }
+		object ICollection.SyncRoot { get { return this; } }
+		void ICollection.CopyTo(Array array, int index) { foreach (object item in this) array.SetValue(item, index++); }
+
+		#endregion
 
 		bool IStateManager.IsTrackingViewState { get { return isTrackingViewState; } }
 

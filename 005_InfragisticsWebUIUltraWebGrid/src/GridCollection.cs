@@ -9,7 +9,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// row and cell resolvers expect. The view state is one entry per item, written by SaveItem
 	/// and read back in order by LoadItem.
 	/// </summary>
-	public abstract class GridCollection : IEnumerable, IStateManager
+	public abstract class GridCollection : IList, IStateManager
 	{
 		internal ArrayList list = new ArrayList();
 		private bool isTrackingViewState;
@@ -31,6 +31,25 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
 
 		internal bool IsTrackingViewState { get { return isTrackingViewState; } }
+
+		/// <summary>Adds an item the page parser made from markup (a collection's inner element).</summary>
+		protected virtual void AddParsed(object item) { list.Add(item); }
+
+		#region IList (how the page parser fills a collection declared in markup)
+
+		object IList.this[int index] { get { return list[index]; } set { list[index] = value; } }
+		bool IList.IsFixedSize { get { return false; } }
+		bool IList.IsReadOnly { get { return false; } }
+		int IList.Add(object item) { AddParsed(item); return list.Count - 1; }
+		void IList.Clear() { list.Clear(); }
+		void IList.Insert(int index, object item) { list.Insert(index, item); }
+		void IList.Remove(object item) { list.Remove(item); }
+		void IList.RemoveAt(int index) { list.RemoveAt(index); }
+		bool ICollection.IsSynchronized { get { return false; } }
+		object ICollection.SyncRoot { get { return list; } }
+		void ICollection.CopyTo(Array array, int index) { list.CopyTo(array, index); }
+
+		#endregion
 
 		protected virtual object SaveItem(object item) { return null; }
 		protected virtual object LoadItem(int index, object state) { return null; }

@@ -282,6 +282,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			list.Clear();
 		}
 
+		protected override void AddParsed(object item) { Add((UltraGridBand)item); }
+
 		protected override object SaveItem(object item) { return ((IStateManager)item).SaveViewState(); }
 
 		protected override object LoadItem(int index, object state)
