@@ -81,8 +81,14 @@ namespace Grid.Tests
 		[Fact]
 		public void PostedChangesLeaveTheRowsTheSaveLoopReads()
 		{
-			GridPage first = GridPage.Run(BindOnFirstLoad, null);
-			GridPage second = GridPage.Run(BindOnFirstLoad, first, Changes(first,
+			List<object> batched = new List<object>();
+			Action<GridPage> load = p =>
+			{
+				BindOnFirstLoad(p);
+				p.Grid.UpdateRowBatch += (s, e) => batched.Add(e.Row.Cells.FromKey("Customer ID").Value);
+			};
+			GridPage first = GridPage.Run(load, null);
+			GridPage second = GridPage.Run(load, first, Changes(first,
 				"ChangedCells", "0_1", "U",
 				"ChangedCells", "0_3", "Renamed",
 				"DeletedRows", "1", "",
@@ -93,6 +99,7 @@ namespace Grid.Tests
 				"ChangedCells", "2_3", "New"));
 			Assert.Equal(new[] { "1|U|C1|Renamed", "3||C3|Name 3", "0|A|C9|New" }, Read(second.Grid));
 			Assert.Equal(DataChanged.Added, second.Grid.Rows[2].DataChanged);
+			Assert.Equal(new object[] { "C1", "C9" }, batched);
 		}
 
 		[Fact]
