@@ -8,7 +8,6 @@ using Infragistics.Shared;
 using Infragistics.WebUI.UltraWebGrid;
 
 using Infragistics.Excel;
-using Infragistics.Excel.ExportUtilities;
 
 namespace Infragistics.WebUI.UltraWebGrid.ExcelExport
 {

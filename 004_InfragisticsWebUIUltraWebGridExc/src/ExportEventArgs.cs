@@ -4,7 +4,6 @@ using Infragistics.WebUI.UltraWebGrid;
 
 
 using Infragistics.Excel;
-using Infragistics.Excel.ExportUtilities;
 
 namespace Infragistics.WebUI.UltraWebGrid.ExcelExport
 {

@@ -4,6 +4,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Infragistics.WebUI.Shared;
 using Infragistics.WebUI.Shared.Util;
+using Style = System.Web.UI.WebControls.Style;
 
 namespace Infragistics.WebUI.WebCombo
 {

@@ -625,6 +625,15 @@ namespace Infragistics.WebUI.WebCombo
 			set { bSelectedRowChangedEvent = value; }
 		}
 
+		/// <summary>
+		/// Type-ahead code sent to the client for an editable combo in Simple mode, after the
+		/// TypeAhead values.
+		/// </summary>
+		internal int SimpleAutocomplete
+		{
+			get { return 3; }
+		}
+
 		#region ComboTypeAhead
 		public TypeAhead ComboTypeAhead
 		{

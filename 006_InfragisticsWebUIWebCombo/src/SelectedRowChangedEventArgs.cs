@@ -29,5 +29,13 @@ namespace Infragistics.WebUI.WebCombo
 		}
 
 		#endregion
+
+		/// <summary>
+		/// The row now selected.
+		/// </summary>
+		public UltraGridRow Row
+		{
+			get { return _row; }
+		}
 	}
 }
