@@ -99,21 +99,20 @@ namespace Infragistics.WebUI.UltraWebGrid.ExcelExport
 	}
 
 	/// <summary>
-	/// Names the licence that the exporter's licence provider looks up.
+	/// Marks a component that raises the grid export events.
+	/// </summary>
+	public interface IGenerateGridExportEvents
+	{
+	}
+
+	/// <summary>
+	/// Names the product the exporter is licensed under, for the licence provider to look up.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class UltraGridExcelExporterLicenseAttribute : Attribute
+	public sealed class UltraGridExcelExporterLicenseAttribute : Infragistics.WebUI.Shared.UltraLicenseAttribute
 	{
-		private string productName;
-
-		public UltraGridExcelExporterLicenseAttribute(string productName)
+		public UltraGridExcelExporterLicenseAttribute(string productName) : base(productName)
 		{
-			this.productName = productName;
-		}
-
-		public string ProductName
-		{
-			get { return productName; }
 		}
 	}
 

@@ -8,7 +8,7 @@ namespace Infragistics.WebUI.UltraWebGrid.ExcelExport
 	/// What the grid's Export calls while it walks its rows; it hands each step to the exporter
 	/// and carries the export's shared state: the target sheet and the write position.
 	/// </summary>
-	public class UltraGridExporterHelper
+	public class UltraGridExporterHelper : IUltraGridExporter
 	{
 		private UltraWebGridExcelExporter exporter;
 		private Worksheet currentWorksheet;
