@@ -92,20 +92,6 @@ namespace Infragistics.WebUI.UltraWebGrid.ExcelExport
 	}
 
 	/// <summary>
-	/// Marks what describes the columns of the band at the cursor's indent.
-	/// </summary>
-	internal interface IDescribeColumnSet
-	{
-	}
-
-	/// <summary>
-	/// Marks a component that raises the grid export events.
-	/// </summary>
-	public interface IGenerateGridExportEvents
-	{
-	}
-
-	/// <summary>
 	/// Names the product the exporter is licensed under, for the licence provider to look up.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Class)]
