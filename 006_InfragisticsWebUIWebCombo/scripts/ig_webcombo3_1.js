@@ -1,7 +1,7 @@
 // WebCombo client script: opens and closes the drop-down grid, shows the picked row's text in the
-// box and posts the pick back in the combo's hidden field as "rowIndex|displayText".
-// igcmbo_<name>_Props (written by RenderDHTMLCombo): [1] name, [13] DataTextField, [17] hide
-// drop-downs, [18] editable, [21] selected index.
+// box and posts the pick back in the combo's hidden field as "rowIndex|displayText". The rows are
+// those of the grid's client object (ig_WebGrid.js), read through igGrid_getValue.
+// igcmbo_<name>_Props (written by RenderDHTMLCombo): [13] DataTextField, [21] selected index.
 // igcmbo_<name>_Events: [client function name, 1 when the server handles it], in the order
 // InitializeCombo, EditKeyDown, EditKeyUp, BeforeDropDown, AfterDropDown, BeforeCloseUp,
 // AfterCloseUp, BeforeSelectChange, AfterSelectChange.
@@ -19,25 +19,12 @@ function igcmbo_initCombo(name)
 		container: document.getElementById(name + "_container")
 	};
 	combo.selectedIndex = combo.props[21];
-	combo.rows = igcmbo_dataRows(combo.container);
+	combo.rows = combo.container.getElementsByTagName("table")[0].igGrid.body.rows;
 	for (var i = 0; i < combo.rows.length; i++)
 		combo.rows[i].onclick = igcmbo_rowClick(combo, i);
 	igcmbo_combos[name] = combo;
 	igcmbo_fire(combo, 0);
 	return combo;
-}
-
-// The drop-down grid's data rows, in order: table rows holding data cells, headers left out.
-function igcmbo_dataRows(container)
-{
-	var rows = [], all = container.getElementsByTagName("tr");
-	for (var i = 0; i < all.length; i++)
-	{
-		var row = all[i];
-		if (row.parentNode.tagName.toLowerCase() != "thead" && row.getElementsByTagName("th").length == 0 && row.getElementsByTagName("td").length > 0)
-			rows.push(row);
-	}
-	return rows;
 }
 
 // Calls the client handler of event slot i, if one is named; false from it cancels.
@@ -86,20 +73,13 @@ function igcmbo_select(combo, index)
 	igcmbo_setOpen(combo, false);
 }
 
-// The text of the row's DataTextField cell (matched by the header's text), else its first cell.
+// The text of the row's DataTextField cell, else of its first cell.
 function igcmbo_rowText(combo, row)
 {
-	var cells = row.getElementsByTagName("td"), column = 0, field = combo.props[13];
-	var headers = combo.container.getElementsByTagName("th");
-	for (var i = 0; i < headers.length; i++)
-		if (igcmbo_text(headers[i]) == field)
-			column = i;
-	return column < cells.length ? igcmbo_text(cells[column]) : igcmbo_text(cells[0]);
-}
-
-function igcmbo_text(element)
-{
-	return (element.textContent || element.innerText || "").replace(/^\s+|\s+$/g, "");
+	var text = combo.props[13] ? igGrid_getValue(row, combo.props[13]) : null;
+	if (text == null)
+		text = row.cells[0].textContent || row.cells[0].innerText;
+	return text.replace(/^\s+|\s+$/g, "");
 }
 
 function igcmbo_onmousedown(evt, name)

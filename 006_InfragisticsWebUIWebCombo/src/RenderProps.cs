@@ -17,7 +17,7 @@ namespace Infragistics.WebUI.WebCombo
 	/// </summary>
 	internal class RenderProps : IStateManager
 	{
-		private const string javaScriptFileNameDefault = "/ig_common/20051/scripts/ig_webcombo3_1.js";
+		internal const string javaScriptFileNameDefault = "/ig_common/20051/scripts/ig_webcombo3_1.js";
 		private const string javaScriptFileNameCommon = "/ig_common/20051/Scripts/ig_shared.js";
 		private const string dropImage1Default = "ig_cmboDown1.bmp";
 		private const string dropImage2Default = "ig_cmboDown2.bmp";

@@ -1,3 +1,6 @@
+// The combo's client script, served through WebResource.axd.
+[assembly: System.Web.UI.WebResource("ig_webcombo3_1.js", "text/javascript")]
+
 namespace Infragistics.WebUI.WebCombo
 {
 	using System;
@@ -26,7 +29,7 @@ namespace Infragistics.WebUI.WebCombo
 		public WebCombo()
 		{
 			rp.combo = this;
-			rp.grid = new UltraWebGrid.UltraWebGrid();
+			rp.grid = new Infragistics.WebUI.UltraWebGrid.UltraWebGrid();
 			rp.grid.ID = "Grid";
 		}
 
@@ -193,6 +196,9 @@ namespace Infragistics.WebUI.WebCombo
 				// LoadPostData on every post-back.
 				Page.RegisterRequiresPostBack(this);
 				SetNames();
+				// Unless the page names another script, the one embedded here is sent.
+				if (rp.JavaScriptFileName == RenderProps.javaScriptFileNameDefault)
+					rp.JavaScriptFileName = Page.ClientScript.GetWebResourceUrl(typeof(WebCombo), "ig_webcombo3_1.js");
 				Page.ClientScript.RegisterClientScriptBlock(typeof(WebCombo), "igcmbo", new RenderDHTMLCombo(rp).RenderGeneralJavaScript(), false);
 			}
 		}
