@@ -30,9 +30,11 @@ namespace Infragistics.WebUI.UltraWebGrid.ExcelExport
 		public void ProcessRows(UltraGridExporterHelper exportHelper, UltraGridRow row, UltraGridBand band)
 		{
 			ExportCursor cursor = columns.Cursor;
+			// Handlers see the write position and may move it.
+			exportHelper.currentPos.X = cursor.Column;
+			exportHelper.currentPos.Y = cursor.Row;
 			if (!RowExporting(exportHelper, band))
 				return;
-			// A handler may have moved the write position.
 			cursor.SetCurrent(exportHelper.currentPos.Y, exportHelper.currentPos.X);
 
 			for (ColumnDesc desc; null != (desc = CurrentColumn); cursor.NextColumn())
@@ -162,6 +164,9 @@ namespace Infragistics.WebUI.UltraWebGrid.ExcelExport
 		/// </summary>
 		public bool ExportRowCells(UltraGridExporterHelper exportHelper, UltraGridLayout layout, UltraGridRow row)
 		{
+			// Handlers see the write position and may move it.
+			exportHelper.currentPos.X = cursor.Column;
+			exportHelper.currentPos.Y = cursor.Row;
 			if (!fireEvent[(int)ExportEvent.RowExporting](new RowExportingEventArgs(exportHelper, row)))
 				return true;
 			cursor.SetCurrent(exportHelper.currentPos.Y, exportHelper.currentPos.X);
