@@ -22,6 +22,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		GridItemStyle Resolve(object item);
 	}
 
+	/// <summary>Describes the columns of an exported layout.</summary>
+	public interface IDescribeColumnSet { }
+
+	/// <summary>Raises the events of an export.</summary>
+	public interface IGenerateGridExportEvents { }
+
 	/// <summary>Maps a column's DataType name to its .NET type.</summary>
 	public class ColumnDataType
 	{
