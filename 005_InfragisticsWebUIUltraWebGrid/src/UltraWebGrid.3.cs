@@ -81,6 +81,18 @@ namespace Infragistics.WebUI.UltraWebGrid
 		[Browsable(false)]
 		public BandsCollection Bands { get { return lo.Bands; } }
 
+		/// <summary>The columns of band 0 (made when the grid has no band yet).</summary>
+		[Browsable(false)]
+		public ColumnsCollection Columns
+		{
+			get
+			{
+				if (lo.Bands.Count == 0)
+					lo.Bands.Add(new UltraGridBand(IsTrackingViewState));
+				return lo.Bands[0].Columns;
+			}
+		}
+
 		internal ClientResponse ClientResponse { get { return clientResponse; } }
 
 		/// <summary>The calc manager that evaluates column formulas, null when there is none.</summary>

@@ -22,26 +22,26 @@ namespace Grid.Tests
 			string html = Regex.Replace(page.Html, "<script src=\"WebResource.axd[^\"]*\" type=\"text/javascript\"></script>", m => "<script>" + script + "</script>");
 			html += "<pre id=\"posted\"></pre><script>" + steps +
 				";document.getElementById('posted').textContent = document.getElementsByName('grd')[0].value;</script>";
-			string file = Path.Combine(Path.GetTempPath(), "grid-" + Guid.NewGuid().ToString("N") + ".html");
-			File.WriteAllText(file, html);
+			string file = Path.Combine(Path.GetTempPath(), "grid-" + Guid.NewGuid().ToString("N"));
+			File.WriteAllText(file + ".html", html);
 			try
 			{
-				ProcessStartInfo start = new ProcessStartInfo("chromium", "--headless --no-sandbox --disable-gpu --dump-dom file://" + file);
+				// The DOM goes to a file (chromium's helper processes can outlive it and would keep
+				// a pipe open), and the browser gets a profile of its own.
+				ProcessStartInfo start = new ProcessStartInfo("sh", "-c \"chromium --headless --no-sandbox --disable-gpu --user-data-dir=" + file +
+					".profile --dump-dom file://" + file + ".html < /dev/null > " + file + ".dom 2>/dev/null\"");
 				start.UseShellExecute = false;
-				start.RedirectStandardOutput = true;
-				start.RedirectStandardError = true;
 				using (Process chromium = Process.Start(start))
-				{
-					chromium.ErrorDataReceived += (s, e) => { };
-					chromium.BeginErrorReadLine();
-					string dom = chromium.StandardOutput.ReadToEnd();
-					chromium.WaitForExit(60000);
-					return HttpUtility.HtmlDecode(Regex.Match(dom, "<pre id=\"posted\">([^<]*)</pre>").Groups[1].Value);
-				}
+					Assert.True(chromium.WaitForExit(120000), "chromium did not finish");
+				string dom = File.ReadAllText(file + ".dom");
+				return HttpUtility.HtmlDecode(Regex.Match(dom, "<pre id=\"posted\">([^<]*)</pre>").Groups[1].Value);
 			}
 			finally
 			{
-				File.Delete(file);
+				File.Delete(file + ".html");
+				File.Delete(file + ".dom");
+				try { Directory.Delete(file + ".profile", true); }
+				catch (IOException) { } // a helper process may still write into it
 			}
 		}
 
