@@ -102,7 +102,7 @@ namespace LabelAssist
 
 		protected void Application_AuthenticateRequest(Object sender, EventArgs e)
 		{
-			if(User!= null)
+			if(Context.User!= null)
 			{
 				SecurityManager sm=new SecurityManager();
 				// On every authenticated request the identity is replaced with the custom

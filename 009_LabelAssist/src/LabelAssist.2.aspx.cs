@@ -17,9 +17,6 @@ namespace LabelAssist
 	
 	using Infragistics.WebUI.UltraWebGrid;
 
-	using LDMLogging;
-	using LDMConstants;
-	using LDMDB;
 	using LPSHandler;
 
 	/// <summary>
@@ -173,13 +170,13 @@ namespace LabelAssist
 							if(kpiID.Equals("0"))
 							{
 								DBLabel.CreateNewLabel(custonerID, productID, descr, ndc, quantity, misc);
-								LogManager.Log((MessageLogType)LDMLogging.MessageLogType.Create , "NewLabel:"  
+								LogManager.Log(MessageLogType.LabelUpdate , "NewLabel:"  
 													+ custonerID + ":" + productID + ":" + descr , "LOFT");
 							}
 							else
 							{							
 								DBLabel.UpdateLabel( custonerID, productID, descr, ndc, quantity, misc, Int32.Parse( kpiID ) );
-								LogManager.Log((MessageLogType)LDMLogging.MessageLogType.Create , "UpdateLabel:"  
+								LogManager.Log(MessageLogType.LabelUpdate , "UpdateLabel:"  
 									+ custonerID + ":" + productID + ":" + descr , "LOFT");
 							}
 							break;

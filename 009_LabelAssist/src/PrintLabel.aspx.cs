@@ -8,7 +8,6 @@ namespace LabelAssist
 	using System.Web.UI.HtmlControls;
 	using System.Collections;
 	using LPSHandler;
-	using LantaNix.Logger;
 	
 
 	/// <summary>

@@ -7,7 +7,6 @@ namespace LabelAssist
 	using System.Web.UI.HtmlControls;
 
 	using LPSHandler;
-	using LantaNix.Logger;
 	
 
 	/// <summary>

@@ -9,7 +9,6 @@ namespace LabelAssist
 	using System.Web.UI.HtmlControls;
 	using Infragistics.WebUI.UltraWebGrid;
 	using LPSHandler;
-	using LantaNix.Logger;
     using LabelAssist.UserControls;
 
 	/// <summary>

@@ -49,6 +49,120 @@ namespace Web.Tests
 			Assert.NotNull(page.Tag("_btnLogin"));
 		}
 
+		static readonly List<string> Printers = new List<string> { "1 - Zebra ZM400 Packaging", "2 - Zebra 105SL Shipping", "5 - Intermec PM4i Lab" };
+
+		[Fact]
+		public void LPSStatus_ShowsThePrinters_AndSavesTheChoice()
+		{
+			var b = site.LoginAsAdmin();
+			var page = b.Get("LPSStatus.aspx");
+			Assert.Equal(Printers, page.Options("ddPrinterList"));
+			Assert.Equal("True", page.Field("txLoggedIn"));
+			try
+			{
+				page = b.Post(page, "cmdSave", new Dictionary<string, string> { { "ddPrinterList", Printers[2] } });
+				Assert.Equal("Intermec PM4i Lab Port:USB001 Alias:INTERMEC", page.Field("txPrinterName"));
+				Assert.Equal("Intermec PM4i Lab Port:USB001 Alias:INTERMEC", b.Get("LPSStatus.aspx").Field("txPrinterName"));
+			}
+			finally
+			{
+				b.Post(page, "cmdSave", new Dictionary<string, string> { { "ddPrinterList", Printers[0] } });
+			}
+		}
+
+		[Fact]
+		public void LabelSettings_ListsLabelsAndPrinters_AndShowsTheFieldsOfALabel()
+		{
+			var b = new Browser(site.Url);
+			var page = b.Get("LabelSettings.aspx");
+			Assert.Contains("Carton", page.Options("ListBoxLabels"));
+			Assert.Contains("Vial", page.Options("ListBoxLabels"));
+			Assert.Contains("Intermec PM4i Lab, Printer # 5", page.Options("ListBoxPrinters"));
+			page = b.Post(page, null, new Dictionary<string, string> { { "ListBoxLabels", "Vial" }, { "__EVENTTARGET", "ListBoxLabels" } });
+			Assert.Equal(new List<string> { "Description", "ndc", "lot", "xMonth", "xYear" }, page.Options("ListBoxFields"));
+		}
+
+		[Fact]
+		public void PrintLabel_ShowsTheLabelData_AndPrintsASampleAndNLabels()
+		{
+			var b = site.LoginAsAdmin();
+			var page = b.Get("PrintLabel.aspx?Descr=Aspirin+100+mg&NDC=0363-0161-01&Qty=24");
+			Assert.Equal("Aspirin 100 mg", page.Text("lblDescription"));
+			Assert.Equal("0363-0161-01", page.Text("lblNDC"));
+			Assert.Equal("24", page.Text("lblQty"));
+			Assert.Equal(Printers, page.Options("ddPrinterList"));
+
+			var fields = new Dictionary<string, string> { { "txtLotNo", "L4711" }, { "txtStartShipper", "S100" }, { "ddPrinterList", Printers[1] } };
+			string job = PrintedJob(() => page = b.Post(page, "cmdPrintSample", fields));
+			Assert.Contains("_FORMAT=\"d:\\Quavifen Labeling\\LABELS\\Carton.lwl\"", job);
+			Assert.Contains("_PRINTERNUMBER=\"2\"", job);
+			Assert.Contains("_QUANTITY=\"1\"", job);
+			Assert.Contains("<variable name=\"Description\">Aspirin 100 mg</variable>", job);
+			Assert.Contains("<variable name=\"ndc\">0363-0161-01</variable>", job);
+			Assert.Contains("<variable name=\"lot\">L4711</variable>", job);
+			Assert.Contains("<variable name=\"xYear\">" + page.Field("txtExpYYY") + "</variable>", job);
+
+			fields["txtNoLabels"] = "3";
+			job = PrintedJob(() => b.Post(page, "cmdPrint", fields));
+			Assert.Contains("_QUANTITY=\"3\"", job);
+			Assert.Contains("<variable name=\"quantity\">3</variable>", job);
+			Assert.Contains("<variable name=\"shipper\">S100</variable>", job);
+		}
+
+		string PrintedJob(System.Action print)
+		{
+			string folder = Path.Combine(site.RunDir, "lps");
+			var before = Directory.GetFiles(folder, "job*.xml");
+			print();
+			var added = Directory.GetFiles(folder, "job*.xml").Except(before).ToList();
+			Assert.Single(added);
+			return File.ReadAllText(added[0]);
+		}
+
+		[Fact]
+		public void PrintLabel_CalendarButton_OpensThePopup_WhichReturnsMonthAndYear()
+		{
+			var b = site.LoginAsAdmin();
+			var page = b.Get("PrintLabel.aspx?Descr=A&NDC=1&Qty=1");
+			Assert.Contains("GetDate( \"txtExpMM\",\"txtExpYYY\")", page.Tag("ImageButton1")["onclick"]);
+			Assert.Contains("'calPopup/CalendarPopup.aspx?FormName=' + f.id + '&CtrlMM=' + ctrlMM + '&CtrlYY=' + ctrlYY", b.Get("Scripts/LabelAssist.js").Html);
+
+			int month = int.Parse(page.Field("txtExpMM")), year = int.Parse(page.Field("txtExpYYY"));
+			var cal = b.Get("calPopup/CalendarPopup.aspx?FormName=Form1&CtrlMM=txtExpMM&CtrlYY=txtExpYYY&Curr=" + month + "," + year);
+			Assert.Contains("calFormName = 'Form1', calCtrlMM = 'txtExpMM', calCtrlYY = 'txtExpYYY'", cal.Html);
+			Assert.Contains(string.Format("calSelectedDate = '01/{0:00}/{1}'", month, year), cal.Html);
+			Assert.Contains("return ReturnDate();", cal.Tag("btnReturnDate")["onclick"]);
+
+			var day = new System.DateTime(year, month, 15);
+			cal = b.Post(cal, null, new Dictionary<string, string> { { "__EVENTTARGET", "myCalendar" },
+				{ "__EVENTARGUMENT", (day - new System.DateTime(2000, 1, 1)).Days.ToString() } });
+			Assert.Contains(string.Format("calSelectedDate = '15/{0:00}/{1}'", month, year), cal.Html);
+		}
+
+		[Fact]
+		public void PasswordChange_RefusesAWrongOldPassword_AndChangesThePassword()
+		{
+			var b = site.LoginAsAdmin();
+			var page = b.Get("PasswordChange.aspx");
+			var result = b.Post(page, "cmdSave", new Dictionary<string, string> { { "txOldPwd", "wrong" }, { "txNewPwd", "n3w" }, { "txNewPwdConfirm", "n3w" } });
+			Assert.Equal("Authentication failure. Invalid old password entered", result.Text("lblStatus"));
+
+			result = b.Post(page, "cmdSave", new Dictionary<string, string> { { "txOldPwd", "admin" }, { "txNewPwd", "n3w" }, { "txNewPwdConfirm", "n3w" } });
+			try
+			{
+				Assert.Equal("Password changed successfully", result.Text("lblStatus"));
+				Page login;
+				site.LoginAs("admin", "admin", out login);
+				Assert.Contains("Invalid user name or password", login.Text("LabelError"));
+				site.LoginAs("admin", "n3w", out login);
+				Assert.Contains("/Default.aspx", login.Redirects);
+			}
+			finally
+			{
+				b.Post(page, "cmdSave", new Dictionary<string, string> { { "txOldPwd", "n3w" }, { "txNewPwd", "admin" }, { "txNewPwdConfirm", "admin" } });
+			}
+		}
+
 		[Fact]
 		public void Logout_EndsTheSession()
 		{

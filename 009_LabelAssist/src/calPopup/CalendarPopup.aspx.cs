@@ -35,7 +35,7 @@ namespace calPopup
 				DateTime ctrlDate = DateTime.Today;
 				if (splitDate[0].Trim().Length>0 && splitDate[1].Trim().Length>0)
 				{
-					string formatDate = splitDate[0] + "//01//" + splitDate[1];
+					string formatDate = splitDate[0] + "/01/" + splitDate[1];
 					ctrlDate = DateTime.Parse(formatDate);
 				}
 				myCalendar.SelectedDate = ctrlDate;
