@@ -9,7 +9,7 @@ namespace LabelAssist
 	using System.Web.UI.HtmlControls;
 	using Infragistics.WebUI.UltraWebGrid;
 	using LPSHandler;
-    using LabelAssist.UserControls;
+    using global::LabelAssist.UserControls;
 
 	/// <summary>
 	/// Summary description for Products.
