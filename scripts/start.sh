@@ -13,7 +13,7 @@ src=$root/009_LabelAssist/src
 [ -f "$src/bin/LabelAssist.dll" ] || dotnet build "$root/LabelAssist.sln" -c Release -nologo -v q
 mkdir -p "$RUN_DIR/site" "$RUN_DIR/nginx" "$RUN_DIR/lps"
 
-"$root/scripts/db-start.sh"
+"$root/scripts/db-start.sh" "$RUN_DIR/db"
 
 # The print server stand-in, with its labels and printers.
 lps=$root/stubs/LabelPrintServer

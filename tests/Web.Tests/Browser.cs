@@ -122,6 +122,7 @@ namespace Web.Tests
 				req.CookieContainer = Cookies;
 				req.AllowAutoRedirect = false;
 				req.Timeout = 120000;
+				req.UserAgent = "Mozilla/5.0 (Web.Tests)";
 				if (body != null)
 				{
 					req.Method = "POST";
