@@ -6,7 +6,7 @@ using Xunit;
 namespace Web.Tests
 {
 	/// <summary>Starts the site with the README's command (scripts/start.sh) and stops it after
-	/// the tests. Ports come from the environment as for the script (WEB_PORT, PG_PORT, TDS_PORT, LPS_PORT).</summary>
+	/// the tests, in a fresh run folder. Ports come from the environment as for the script (WEB_PORT, PG_PORT, TDS_PORT, LPS_PORT).</summary>
 	public class SiteFixture : IDisposable
 	{
 		public readonly string Root;
@@ -20,16 +20,16 @@ namespace Web.Tests
 				Root = Path.GetDirectoryName(Root);
 			string port = Environment.GetEnvironmentVariable("WEB_PORT") ?? "8080";
 			Url = "http://127.0.0.1:" + port + "/";
-			RunDir = Environment.GetEnvironmentVariable("RUN_DIR") ?? "/tmp/labelassist-" + port;
-			Script("stop.sh");
+			RunDir = Path.Combine(Path.GetTempPath(), "labelassist-web-test-" + Guid.NewGuid().ToString("N"));
 			string output = Script("start.sh");
 			Assert.Contains(Url + "Login.aspx", output);
 		}
 
 		string Script(string name)
 		{
-			var p = Process.Start(new ProcessStartInfo("bash", Path.Combine(Root, "scripts", name))
-				{ UseShellExecute = false, RedirectStandardOutput = true });
+			var start = new ProcessStartInfo("bash", Path.Combine(Root, "scripts", name)) { UseShellExecute = false, RedirectStandardOutput = true };
+			start.EnvironmentVariables["RUN_DIR"] = RunDir;
+			var p = Process.Start(start);
 			string output = p.StandardOutput.ReadToEnd();
 			p.WaitForExit();
 			return output;
@@ -55,6 +55,7 @@ namespace Web.Tests
 		public void Dispose()
 		{
 			Script("stop.sh");
+			Process.Start("rm", "-rf " + RunDir).WaitForExit();
 		}
 	}
 
