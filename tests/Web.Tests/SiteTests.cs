@@ -51,7 +51,7 @@ namespace Web.Tests
 
 		static readonly List<string> Printers = new List<string> { "1 - Zebra ZM400 Packaging", "2 - Zebra 105SL Shipping", "5 - Intermec PM4i Lab" };
 
-		[Fact(Skip = "LPSStatus waits for the grid library (README: Not yet in the build)")]
+		[Fact]
 		public void LPSStatus_ShowsThePrinters_AndSavesTheChoice()
 		{
 			var b = site.LoginAsAdmin();
