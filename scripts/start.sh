@@ -64,6 +64,7 @@ nginx -p "$n" -c "$n/nginx.conf"
 url=http://127.0.0.1:$WEB_PORT/
 for i in $(seq 120); do
 	[ "$(curl -s -o /dev/null -w '%{http_code}' "${url}Login.aspx")" = 200 ] && break
+	[ "$i" = 120 ] && { echo "the site did not answer; see $RUN_DIR/fastcgi.log" >&2; exit 1; }
 	sleep 1
 done
 echo "LabelAssist: ${url}Login.aspx"
