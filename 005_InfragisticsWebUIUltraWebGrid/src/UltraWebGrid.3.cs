@@ -19,21 +19,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public UltraGridRow Row;
 	}
 
-	/// <summary>Receives the grid's rows when the grid is exported.</summary>
-	public interface IUltraGridExporter
-	{
-		void BeginExport(UltraGridLayout exportLayout, RowsCollection rows);
-		void ProcessRow(UltraGridRow row, ProcessRowParams processRowParams);
-		void EndExport(bool cancelled);
-	}
-
-	/// <summary>Resolves the style a row, header or footer of a column is shown with.</summary>
-	public interface IResolveStyles
-	{
-		StyleContext Context { get; set; }
-		GridItemStyle Resolve(object item);
-	}
-
 	/// <summary>
 	/// The grid's own part: its layout and state, binding, view state, the post-back entry points
 	/// and the events raised while the posted changes are processed.
@@ -534,6 +519,24 @@ namespace Infragistics.WebUI.UltraWebGrid
 		internal static object CreateCollectionChangeTriplet(CollectionChangeAction action, int index, int newIndex)
 		{
 			return new Triplet(action, index, newIndex);
+		}
+
+		#endregion
+
+		#region Rendering
+
+		/// <summary>Names the hidden field, and registers the client script and the post-back function.</summary>
+		protected override void OnPreRender(EventArgs e)
+		{
+			base.OnPreRender(e);
+			lo.Name = ClientID.Replace("_", "x");
+			Page.ClientScript.RegisterClientScriptInclude(typeof(UltraWebGrid), RenderDHTMLGrid.ScriptResource, RenderDHTMLGrid.ScriptUrl(this));
+			Page.ClientScript.GetPostBackEventReference(this, "");
+		}
+
+		protected override void Render(HtmlTextWriter writer)
+		{
+			new RenderDHTMLGrid(this).Render(writer);
 		}
 
 		#endregion
