@@ -11,6 +11,7 @@ export WEB_PORT=${WEB_PORT:-8080} PG_PORT=${PG_PORT:-55432} TDS_PORT=${TDS_PORT:
 export RUN_DIR=${RUN_DIR:-/tmp/labelassist-$WEB_PORT}
 src=$root/009_LabelAssist/src
 [ -f "$src/bin/LabelAssist.dll" ] || dotnet build "$root/LabelAssist.sln" -c Release -nologo -v q
+"$root/scripts/stop.sh"    # what an earlier start in this run folder left running
 mkdir -p "$RUN_DIR/site" "$RUN_DIR/nginx" "$RUN_DIR/lps"
 
 "$root/scripts/db-start.sh" "$RUN_DIR/db"
