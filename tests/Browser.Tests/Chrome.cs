@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using OpenQA.Selenium;
+using OpenQA.Selenium.Chrome;
+using OpenQA.Selenium.Support.UI;
+
+namespace Browser.Tests
+{
+	/// <summary>Debian's headless Chromium driven through chromedriver, with the few steps a user
+	/// takes on the site's pages.</summary>
+	public class Chrome : IDisposable
+	{
+		public readonly ChromeDriver Driver;
+		readonly string url;
+		readonly string profile = Path.Combine(Path.GetTempPath(), "labelassist-chrome-" + Guid.NewGuid().ToString("N"));
+
+		public Chrome(string url)
+		{
+			this.url = url;
+			var service = ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver");
+			service.HideCommandPromptWindow = true;
+			service.SuppressInitialDiagnosticInformation = true;
+			var options = new ChromeOptions { BinaryLocation = "/usr/bin/chromium" };
+			options.AddArguments("--headless", "--no-sandbox", "--disable-gpu", "--disable-quic", "--no-first-run",
+				"--disable-background-networking", "--disable-component-update", "--disable-sync", "--user-data-dir=" + profile);
+			Driver = new ChromeDriver(service, options, TimeSpan.FromSeconds(60));
+		}
+
+		/// <summary>Opens a page of the site (path relative to the site root).</summary>
+		public void Go(string path) { Driver.Navigate().GoToUrl(url + path); }
+
+		/// <summary>The path of the page shown, e.g. "/Customers.aspx".</summary>
+		public string PagePath { get { return new Uri(Driver.Url).AbsolutePath; } }
+
+		public IWebElement Find(string id) { return Driver.FindElement(By.Id(id)); }
+
+		public bool Exists(string id) { return Driver.FindElements(By.Id(id)).Count > 0; }
+
+		public void Type(string id, string text)
+		{
+			var box = Find(id);
+			box.Clear();
+			box.SendKeys(text);
+		}
+
+		/// <summary>Picks the option with this text (an auto-postback list then posts the page).</summary>
+		public void Select(string id, string text)
+		{
+			var html = Driver.FindElement(By.TagName("html"));
+			Find(id).FindElement(By.XPath("option[normalize-space(.)='" + text + "']")).Click();
+			WaitForPage(html);
+		}
+
+		/// <summary>Clicks and, when that submits the form, waits for the next page.</summary>
+		public void Click(string id)
+		{
+			var html = Driver.FindElement(By.TagName("html"));
+			Find(id).Click();
+			WaitForPage(html);
+		}
+
+		/// <summary>Waits until the page holding this element was replaced (or a short time passed when it wasn't).</summary>
+		public void WaitForPage(IWebElement oldHtml)
+		{
+			try { new WebDriverWait(Driver, TimeSpan.FromSeconds(1)).Until(d => IsStale(oldHtml)); }
+			catch (WebDriverTimeoutException) { }
+			catch (UnhandledAlertException) { return; }
+			new WebDriverWait(Driver, TimeSpan.FromSeconds(60)).Until(d =>
+				((IJavaScriptExecutor)d).ExecuteScript("return document.readyState").Equals("complete"));
+		}
+
+		static bool IsStale(IWebElement e)
+		{
+			try { var _ = e.Enabled; return false; }
+			catch (StaleElementReferenceException) { return true; }
+		}
+
+		public object Js(string script, params object[] args) { return Driver.ExecuteScript(script, args); }
+
+		/// <summary>The text of the alert shown now (accepted), or null when there is none.</summary>
+		public string Alert()
+		{
+			try
+			{
+				var alert = Driver.SwitchTo().Alert();
+				string text = alert.Text;
+				alert.Accept();
+				return text;
+			}
+			catch (NoAlertPresentException) { return null; }
+		}
+
+		public void Login(string user, string password)
+		{
+			Go("Login.aspx");
+			Select("ddListServers", "Kali");
+			Type("_txtUserName", user);
+			Type("_txtPassword", password);
+			Click("_btnLogin");
+		}
+
+		public void Dispose()
+		{
+			Driver.Quit();
+			try { Directory.Delete(profile, true); } catch (IOException) { }
+		}
+	}
+}
