@@ -59,6 +59,9 @@ namespace Browser.Tests
 			WaitForPage(html);
 		}
 
+		/// <summary>Clicks a button whose script keeps the page (no post-back).</summary>
+		public void Press(string id) { Find(id).Click(); }
+
 		/// <summary>Waits until the page holding this element was replaced (or a short time passed when it wasn't).</summary>
 		public void WaitForPage(IWebElement oldHtml)
 		{

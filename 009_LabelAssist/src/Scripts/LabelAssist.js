@@ -10,6 +10,8 @@ function fn_ValidateScreen() {
 	glbCtrlClicked = '';
 	if (clicked == 'Cal')
 		return false;	// the calendar button only opens the popup
+	if (clicked == 'Save' && !fn_ValidateRows())
+		return false;	// grid pages: a row to be saved lacks a required value
 	if (clicked == 'OK') {
 		var f = document.forms[0];
 		var mm = f.elements['txtExpMM'], yy = f.elements['txtExpYYY'], n = f.elements['txtNoLabels'];
@@ -55,5 +57,122 @@ function ReturnDate() {
 
 function Close() {
 	window.close();
+	return false;
+}
+
+// ---- Grid pages (Customers, Department, LabelAssist, DynamicLabel) ----
+// The page has one grid and edit boxes marked data-key="<column key>" (boxes sharing a key hold
+// its parts, each ended by ';'); data-required="<name>" marks a key every row to be saved must
+// have. Add (fn_NewRow) or Edit (fn_Disabled(false), the clicked row) opens the boxes, Update
+// (fn_AddRow) writes them into the grid row with KPIMode A (new, KPIID 0) or U, Delete
+// (fn_DeleteRow) hides the clicked row with KPIMode D; Save posts the rows so marked.
+var glbEditRow = null;	// the row the boxes were opened for, 'new' for a new row
+
+function fn_Grid() {
+	for (var id in igGrid_grids)
+		return igGrid_grids[id];
+	return null;
+}
+
+function fn_Boxes() {
+	return document.querySelectorAll('[data-key]');
+}
+
+function fn_SelectedRow() {
+	var row = fn_Grid() ? igGrid_activeRow(fn_Grid().id) : null;
+	if (!row)
+		alert('Please select a row first.');
+	return row;
+}
+
+// Enables (false) the boxes with the values of the clicked row, or disables (true) them.
+function fn_Disabled(flag) {
+	var boxes = fn_Boxes();
+	if (!flag) {
+		glbEditRow = fn_SelectedRow();
+		if (!glbEditRow)
+			return false;
+		var parts = {};
+		for (var i = 0; i < boxes.length; i++) {
+			var key = boxes[i].getAttribute('data-key'), value = igGrid_getValue(glbEditRow, key) || '';
+			if (fn_Shared(key))
+				value = (parts[key] = parts[key] || value.split(';')).shift();
+			boxes[i].value = value;
+		}
+	}
+	for (var i = 0; i < boxes.length; i++)
+		boxes[i].disabled = flag;
+	return false;
+}
+
+function fn_Shared(key) {
+	return document.querySelectorAll('[data-key="' + key + '"]').length > 1;
+}
+
+function fn_NewRow() {
+	var boxes = fn_Boxes();
+	for (var i = 0; i < boxes.length; i++) {
+		boxes[i].disabled = false;
+		if (boxes[i].tagName != 'SELECT')
+			boxes[i].value = '';
+	}
+	glbEditRow = 'new';
+	return false;
+}
+
+// Writes the boxes into the row they were opened for (a new row gets KPIID 0 and KPIMode A).
+function fn_AddRow() {
+	if (!glbEditRow)
+		return false;
+	var grid = fn_Grid(), row = glbEditRow, mode = 'U', boxes = fn_Boxes(), values = {};
+	if (row == 'new') {
+		row = igGrid_addRow(grid.id);
+		igGrid_setValue(row, 'KPIID', '0');
+	}
+	if (igGrid_getValue(row, 'KPIID') == '0')
+		mode = 'A';
+	for (var i = 0; i < boxes.length; i++) {
+		var key = boxes[i].getAttribute('data-key');
+		values[key] = fn_Shared(key) ? (values[key] || '') + boxes[i].value + ';' : boxes[i].value;
+	}
+	for (var key in values)
+		igGrid_setValue(row, key, values[key]);
+	igGrid_setValue(row, 'KPIMode', mode);
+	glbEditRow = null;
+	return fn_Disabled(true);
+}
+
+// Marks the clicked row for deletion (KPIMode D) and hides it.
+function fn_DeleteRow() {
+	var row = fn_SelectedRow();
+	if (row) {
+		igGrid_setValue(row, 'KPIMode', 'D');
+		row.igCss += ';display:none';
+		igGrid_activate(fn_Grid(), null);
+	}
+	return false;
+}
+
+// Save: every added or updated row has its required values.
+function fn_ValidateRows() {
+	var rows = fn_Grid() ? fn_Grid().body.rows : [], required = document.querySelectorAll('[data-required]');
+	for (var r = 0; r < rows.length; r++) {
+		var mode = igGrid_getValue(rows[r], 'KPIMode');
+		for (var i = 0; (mode == 'A' || mode == 'U') && i < required.length; i++)
+			if (!/\S/.test(igGrid_getValue(rows[r], required[i].getAttribute('data-key')) || '')) {
+				alert('Please enter the ' + required[i].getAttribute('data-required') + '.');
+				return false;
+			}
+	}
+	return true;
+}
+
+// Opens the print popup for the clicked label row.
+function print() {
+	var row = fn_SelectedRow();
+	if (row)
+		window.open('PrintLabel.aspx?Descr=' + encodeURIComponent(igGrid_getValue(row, 'Description'))
+			+ '&NDC=' + encodeURIComponent(igGrid_getValue(row, 'NDC')) + '&Qty=' + encodeURIComponent(igGrid_getValue(row, 'Quantity')),
+			'PrintLabel', 'width=640,height=480,resizable=yes');
 	return false;
 }
