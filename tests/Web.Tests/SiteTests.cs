@@ -137,6 +137,39 @@ namespace Web.Tests
 			cal = b.Post(cal, null, new Dictionary<string, string> { { "__EVENTTARGET", "myCalendar" },
 				{ "__EVENTARGUMENT", (day - new System.DateTime(2000, 1, 1)).Days.ToString() } });
 			Assert.Contains(string.Format("calSelectedDate = '15/{0:00}/{1}'", month, year), cal.Html);
+
+			// In a browser: the button opens the popup without posting the page, and the popup's OK
+			// button writes the month and year into the opener's boxes.
+			string dom = Chromium(page.Html, site.Url, "var opened; window.open = function (url) { opened = url; };"
+				+ "document.getElementById('ImageButton1').click(); document.body.setAttribute('data-result', opened + '|' + glbCtrlClicked);");
+			Assert.Contains(string.Format("data-result=\"calPopup/CalendarPopup.aspx?FormName=Form1&amp;CtrlMM=txtExpMM&amp;CtrlYY=txtExpYYY&amp;Curr={0},{1}|\"", month, year), dom);
+			dom = Chromium(cal.Html, site.Url + "calPopup/", "var box = { txtExpMM: {}, txtExpYYY: {} }; window.opener = { document: { forms: { Form1: { elements: box } } } };"
+				+ "document.getElementById('btnReturnDate').click(); document.body.setAttribute('data-result', box.txtExpMM.value + '|' + box.txtExpYYY.value);");
+			Assert.Contains(string.Format("data-result=\"{0}|{1}\"", month, year), dom);
+		}
+
+		/// <summary>The DOM of the page after headless Chromium loaded it (scripts from the site) and ran the script.</summary>
+		static string Chromium(string html, string baseUrl, string script)
+		{
+			string file = Path.Combine(Path.GetTempPath(), "web-test-" + System.Guid.NewGuid().ToString("N") + ".html");
+			File.WriteAllText(file, html.Replace("<head>", "<head><base href=\"" + baseUrl + "\">").Replace("</body>", "<script>" + script + "</script></body>"));
+			try
+			{
+				var start = new System.Diagnostics.ProcessStartInfo("chromium", "--headless --no-sandbox --disable-gpu --dump-dom file://" + file)
+					{ UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+				using (var chromium = System.Diagnostics.Process.Start(start))
+				{
+					chromium.ErrorDataReceived += (s, e) => { };
+					chromium.BeginErrorReadLine();
+					string dom = chromium.StandardOutput.ReadToEnd();
+					chromium.WaitForExit(60000);
+					return dom;
+				}
+			}
+			finally
+			{
+				File.Delete(file);
+			}
 		}
 
 		[Fact]
