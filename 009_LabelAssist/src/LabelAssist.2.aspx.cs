@@ -110,7 +110,7 @@ namespace LabelAssist
 			DataSet dsLabels = null;
 			
 			//gets all the lables for this customer
-			dsLabels = DBLabel.DS_GetLabels( ddCustID.SelectedValue.Trim(), siteid );
+			dsLabels = DBLabel.DS_GetLabels( ddCustID.SelectedValue.Trim() );
 
 			//fill the grid with dataset
 			grdLLMEntry.DataSource = dsLabels;
@@ -183,7 +183,7 @@ namespace LabelAssist
 						case "D":
 							if(!kpiID.Equals("0"))
 							{
-								DBLabel.DeleteLabel( custonerID, productID, Int32.Parse( kpiID ) );
+								DBLabel.DeleteLabel( productID, custonerID, Int32.Parse( kpiID ) );
 								LogManager.Log( MessageLogType.LabelUpdate, "UpdateDelete:" + custonerID + ":" + productID , "LOFT");
 							}
 							break;

@@ -20,7 +20,7 @@ namespace Browser.Tests
 			var service = ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver");
 			service.HideCommandPromptWindow = true;
 			service.SuppressInitialDiagnosticInformation = true;
-			var options = new ChromeOptions { BinaryLocation = "/usr/bin/chromium" };
+			var options = new ChromeOptions { BinaryLocation = "/usr/bin/chromium", UnhandledPromptBehavior = UnhandledPromptBehavior.Ignore };
 			options.AddArguments("--headless", "--no-sandbox", "--disable-gpu", "--disable-quic", "--no-first-run",
 				"--disable-background-networking", "--disable-component-update", "--disable-sync", "--user-data-dir=" + profile);
 			Driver = new ChromeDriver(service, options, TimeSpan.FromSeconds(60));
@@ -43,15 +43,18 @@ namespace Browser.Tests
 			box.SendKeys(text);
 		}
 
-		/// <summary>Picks the option with this text (an auto-postback list then posts the page).</summary>
+		/// <summary>Picks the option with this text; for an auto-postback list, waits for the next page.</summary>
 		public void Select(string id, string text)
 		{
 			var html = Driver.FindElement(By.TagName("html"));
-			Find(id).FindElement(By.XPath("option[normalize-space(.)='" + text + "']")).Click();
-			WaitForPage(html);
+			var list = Find(id);
+			bool postsBack = (list.GetAttribute("onchange") ?? "").Contains("__doPostBack");
+			list.FindElement(By.XPath("option[normalize-space(.)='" + text + "']")).Click();
+			if (postsBack)
+				WaitForPage(html);
 		}
 
-		/// <summary>Clicks and, when that submits the form, waits for the next page.</summary>
+		/// <summary>Clicks a link or a submit button and waits for the next page (or the alert that stops the submit).</summary>
 		public void Click(string id)
 		{
 			var html = Driver.FindElement(By.TagName("html"));
@@ -62,14 +65,22 @@ namespace Browser.Tests
 		/// <summary>Clicks a button whose script keeps the page (no post-back).</summary>
 		public void Press(string id) { Find(id).Click(); }
 
-		/// <summary>Waits until the page holding this element was replaced (or a short time passed when it wasn't).</summary>
+		/// <summary>Waits until the page holding this element was replaced and the next one loaded, or an alert is shown.</summary>
 		public void WaitForPage(IWebElement oldHtml)
 		{
-			try { new WebDriverWait(Driver, TimeSpan.FromSeconds(1)).Until(d => IsStale(oldHtml)); }
-			catch (WebDriverTimeoutException) { }
-			catch (UnhandledAlertException) { return; }
-			new WebDriverWait(Driver, TimeSpan.FromSeconds(60)).Until(d =>
-				((IJavaScriptExecutor)d).ExecuteScript("return document.readyState").Equals("complete"));
+			try
+			{
+				new WebDriverWait(Driver, TimeSpan.FromSeconds(60)).Until(d => IsStale(oldHtml));
+				new WebDriverWait(Driver, TimeSpan.FromSeconds(60)).Until(d =>
+					((IJavaScriptExecutor)d).ExecuteScript("return document.readyState").Equals("complete"));
+			}
+			catch (UnhandledAlertException) { }
+		}
+
+		/// <summary>Waits until an element with this id is shown (e.g. in a window just opened).</summary>
+		public IWebElement WaitFor(string id)
+		{
+			return new WebDriverWait(Driver, TimeSpan.FromSeconds(60)).Until(d => Exists(id) ? Find(id) : null);
 		}
 
 		static bool IsStale(IWebElement e)

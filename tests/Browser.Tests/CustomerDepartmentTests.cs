@@ -11,7 +11,7 @@ namespace Browser.Tests
 
 		public CustomerDepartmentTests(SiteFixture site) { this.site = site; }
 
-		[Theory, InlineData("Department.aspx", "Departments", "LD")]
+		[Theory, InlineData("Customers.aspx", "Customers", "LC"), InlineData("Department.aspx", "Departments", "LD")]
 		public void Admin_SeesTheRowsWithTheirIDs(string page, string table, string id)
 		{
 			string kpiid = site.Db.Query("INSERT INTO " + table + " (CustID, Name) VALUES ('" + id + "', 'Listed') RETURNING ID");
@@ -22,7 +22,7 @@ namespace Browser.Tests
 			}
 		}
 
-		[Theory, InlineData("Department.aspx", "Departments", "AD")]
+		[Theory, InlineData("Customers.aspx", "Customers", "AC"), InlineData("Department.aspx", "Departments", "AD")]
 		public void TwoRowsAdded_AreSavedTogether(string page, string table, string id)
 		{
 			using (var c = site.LoginAsAdmin())
@@ -36,7 +36,7 @@ namespace Browser.Tests
 			}
 		}
 
-		[Theory, InlineData("Department.aspx", "Departments", "ED")]
+		[Theory, InlineData("Customers.aspx", "Customers", "EC"), InlineData("Department.aspx", "Departments", "ED")]
 		public void NameEdited_IsSaved(string page, string table, string id)
 		{
 			site.Db.Query("INSERT INTO " + table + " (CustID, Name) VALUES ('" + id + "', 'Old name')");
@@ -49,7 +49,7 @@ namespace Browser.Tests
 			}
 		}
 
-		[Theory, InlineData("Department.aspx", "Departments", "DD")]
+		[Theory, InlineData("Customers.aspx", "Customers", "DC"), InlineData("Department.aspx", "Departments", "DD")]
 		public void RowDeleted_IsGoneAfterSave(string page, string table, string id)
 		{
 			site.Db.Query("INSERT INTO " + table + " (CustID, Name) VALUES ('" + id + "', 'To delete'), ('" + id + "K', 'To keep')");
@@ -64,7 +64,7 @@ namespace Browser.Tests
 
 		// Customers gates Add on AddCustomer and Edit/Save on AddCustomer or UpdateCustomer;
 		// Department gates Add on AddProduct and Edit/Save on UpdateProduct.
-		[Theory, InlineData("Department.aspx", "AddProduct", true, false)]
+		[Theory, InlineData("Customers.aspx", "UpdateCustomer", false, true), InlineData("Department.aspx", "AddProduct", true, false)]
 		public void NonAdmin_SeesNoIDColumn_AndTheButtonsItsRoleAllows(string page, string permission, bool add, bool editAndSave)
 		{
 			site.Db.AddUser("user" + permission, "role" + permission, permission);
@@ -73,6 +73,19 @@ namespace Browser.Tests
 				c.Go(page);
 				Assert.DoesNotContain("ID", c.Headers("grdCustomer"));
 				Assert.Equal(new[] { add, editAndSave, editAndSave }, new[] { c.Find("cmdAdd").Enabled, c.Find("cmdEdit").Enabled, c.Find("cmdSave").Enabled });
+			}
+		}
+
+		[Fact]
+		public void EmptyCustomerID_IsRefusedBeforeThePost()
+		{
+			using (var c = site.LoginAsAdmin())
+			{
+				c.Go("Customers.aspx");
+				c.AddRow("txCustomerID", "", "txName", "Nameless");
+				c.Click("cmdSave");
+				Assert.Equal("Please enter the customer ID.", c.Alert());
+				Assert.Equal("0", site.Db.Query("SELECT count(*) FROM Customers WHERE Name = 'Nameless'"));
 			}
 		}
 	}

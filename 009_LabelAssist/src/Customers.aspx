@@ -1,0 +1,42 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="LabelAssist.Customers" %>
+<%@ Register TagPrefix="uc1" TagName="AdminMenu" Src="UserControls/AdminMenu.ascx" %>
+<%@ Register TagPrefix="igtbl" Namespace="Infragistics.WebUI.UltraWebGrid" Assembly="Infragistics.WebUI.UltraWebGrid" %>
+<html>
+<head><title>LabelAssist - Customers</title>
+<script type="text/javascript" src="Scripts/LabelAssist.js"></script>
+</head>
+<body>
+<form id="Form1" method="post" runat="server">
+<table width="100%">
+	<tr>
+		<td><asp:Image id="AlreRiaLogo" runat="server" AlternateText="LabelAssist" /></td>
+		<td align="right"><asp:Label id="lblUser" runat="server" /><br />
+			<asp:HyperLink id="Label" runat="server" NavigateUrl="~/LabelAssist.aspx">Label</asp:HyperLink> |
+			<asp:HyperLink id="InternalLabel" runat="server" NavigateUrl="~/DynamicLabel.aspx">Other Label</asp:HyperLink> |
+			<asp:HyperLink id="Admin" runat="server" NavigateUrl="~/Customers.aspx">Admin</asp:HyperLink> |
+			<asp:HyperLink id="Logout" runat="server" NavigateUrl="~/Logout.aspx">Logout</asp:HyperLink></td>
+	</tr>
+</table>
+<table><tr><td valign="top"><uc1:AdminMenu id="AdminMenu1" runat="server" /></td><td valign="top">
+<h3><asp:Label id="Label5" runat="server" Text="Customers" /></h3>
+<igtbl:UltraWebGrid id="grdCustomer" runat="server"><DisplayLayout AutoGenerateColumns="false"><Bands><igtbl:UltraGridBand><Columns>
+	<igtbl:UltraGridColumn Key="KPIID" BaseColumnName="KPIID" HeaderText="ID" />
+	<igtbl:UltraGridColumn Key="KPIMode" BaseColumnName="KPIMode" Hidden="true" />
+	<igtbl:UltraGridColumn Key="Customer ID" BaseColumnName="Customer ID" HeaderText="Customer ID" />
+	<igtbl:UltraGridColumn Key="Name" BaseColumnName="Name" />
+</Columns></igtbl:UltraGridBand></Bands></DisplayLayout></igtbl:UltraWebGrid>
+<table>
+	<tr><td><asp:Label id="lblDescr" runat="server" Text="Customer ID" /></td>
+		<td><asp:TextBox id="txCustomerID" runat="server" MaxLength="10" Enabled="false" data-key="Customer ID" data-required="customer ID" /></td></tr>
+	<tr><td><asp:Label id="lblName" runat="server" Text="Name" /></td>
+		<td><asp:TextBox id="txName" runat="server" MaxLength="128" Enabled="false" data-key="Name" /></td></tr>
+</table>
+<asp:Button id="cmdAdd" runat="server" Text="Add" />
+<asp:Button id="cmdEdit" runat="server" Text="Edit" />
+<asp:Button id="cmdUpdate" runat="server" Text="Update" />
+<input type="button" id="cmdDelete" value="Delete" onclick="return fn_DeleteRow();" />
+<asp:Button id="cmdSave" runat="server" Text="Save" />
+</td></tr></table>
+</form>
+</body>
+</html>
