@@ -17,9 +17,6 @@ namespace LabelAssist
 	
 	using Infragistics.WebUI.UltraWebGrid;
 
-	using LDMLogging;
-	using LDMConstants;
-	using LDMDB;
 	using LPSHandler;
 
 	/// <summary>
@@ -113,7 +110,7 @@ namespace LabelAssist
 			DataSet dsLabels = null;
 			
 			//gets all the lables for this customer
-			dsLabels = DBLabel.DS_GetLabels( ddCustID.SelectedValue.Trim(), siteid );
+			dsLabels = DBLabel.DS_GetLabels( ddCustID.SelectedValue.Trim() );
 
 			//fill the grid with dataset
 			grdLLMEntry.DataSource = dsLabels;
@@ -173,20 +170,20 @@ namespace LabelAssist
 							if(kpiID.Equals("0"))
 							{
 								DBLabel.CreateNewLabel(custonerID, productID, descr, ndc, quantity, misc);
-								LogManager.Log((MessageLogType)LDMLogging.MessageLogType.Create , "NewLabel:"  
+								LogManager.Log(MessageLogType.LabelUpdate , "NewLabel:"  
 													+ custonerID + ":" + productID + ":" + descr , "LOFT");
 							}
 							else
 							{							
 								DBLabel.UpdateLabel( custonerID, productID, descr, ndc, quantity, misc, Int32.Parse( kpiID ) );
-								LogManager.Log((MessageLogType)LDMLogging.MessageLogType.Create , "UpdateLabel:"  
+								LogManager.Log(MessageLogType.LabelUpdate , "UpdateLabel:"  
 									+ custonerID + ":" + productID + ":" + descr , "LOFT");
 							}
 							break;
 						case "D":
 							if(!kpiID.Equals("0"))
 							{
-								DBLabel.DeleteLabel( custonerID, productID, Int32.Parse( kpiID ) );
+								DBLabel.DeleteLabel( productID, custonerID, Int32.Parse( kpiID ) );
 								LogManager.Log( MessageLogType.LabelUpdate, "UpdateDelete:" + custonerID + ":" + productID , "LOFT");
 							}
 							break;
