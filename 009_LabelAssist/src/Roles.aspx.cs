@@ -144,14 +144,14 @@ namespace LabelAssist
                         case "U":
                             sDescr = oRow.Cells.FromKey("Description").Value.ToString();
                             oPermission = new Permission();
-                            if (oRow.Cells.FromKey("AddLabel").Value != null) oPermission.AddLabel = true;
-                            if (oRow.Cells.FromKey("AddCustomer").Value != null) oPermission.AddCustomer = true;
-                            if (oRow.Cells.FromKey("AddProduct").Value != null) oPermission.AddProduct = true;
-                            if (oRow.Cells.FromKey("LPSStatus").Value != null) oPermission.LPSStatus = true;
-                            if (oRow.Cells.FromKey("Printing").Value != null) oPermission.Printing = true;
-                            if (oRow.Cells.FromKey("UpdateCustomer").Value != null) oPermission.UpdateCustomer = true;
-                            if (oRow.Cells.FromKey("UpdateLabel").Value != null) oPermission.UpdateLabel = true;
-                            if (oRow.Cells.FromKey("UpdateProduct").Value != null) oPermission.UpdateProduct = true;
+                            if (oRow.Cells.FromKey("AddLabel").Value is true) oPermission.AddLabel = true;
+                            if (oRow.Cells.FromKey("AddCustomer").Value is true) oPermission.AddCustomer = true;
+                            if (oRow.Cells.FromKey("AddProduct").Value is true) oPermission.AddProduct = true;
+                            if (oRow.Cells.FromKey("LPSStatus").Value is true) oPermission.LPSStatus = true;
+                            if (oRow.Cells.FromKey("Printing").Value is true) oPermission.Printing = true;
+                            if (oRow.Cells.FromKey("UpdateCustomer").Value is true) oPermission.UpdateCustomer = true;
+                            if (oRow.Cells.FromKey("UpdateLabel").Value is true) oPermission.UpdateLabel = true;
+                            if (oRow.Cells.FromKey("UpdateProduct").Value is true) oPermission.UpdateProduct = true;
 
                             if (sRoleID.Equals("0"))
                             {

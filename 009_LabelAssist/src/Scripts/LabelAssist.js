@@ -176,3 +176,21 @@ function print() {
 			'PrintLabel', 'width=640,height=480,resizable=yes');
 	return false;
 }
+
+// ---- Roles and Users: check boxes among the edit boxes ----
+// An asp:CheckBox writes its data-key on the span around the box: the box takes the key over,
+// and its value reads and sets the checked state as "true"/"false", the text the grid's check
+// box cells give and take, so the grid pages' functions above move it like a text box.
+function fn_CheckBoxes() {
+	var spans = document.querySelectorAll('span[data-key]');
+	for (var i = 0; i < spans.length; i++) {
+		var box = spans[i].getElementsByTagName('INPUT')[0];
+		box.setAttribute('data-key', spans[i].getAttribute('data-key'));
+		spans[i].removeAttribute('data-key');
+		Object.defineProperty(box, 'value', {
+			get: function () { return String(this.checked); },
+			set: function (value) { this.checked = String(value).toLowerCase() == 'true'; }
+		});
+	}
+}
+window.addEventListener('DOMContentLoaded', fn_CheckBoxes);

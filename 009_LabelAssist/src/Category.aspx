@@ -1,0 +1,50 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="LabelAssist.Category" %>
+<%@ Register TagPrefix="igtbl" Namespace="Infragistics.WebUI.UltraWebGrid" Assembly="Infragistics.WebUI.UltraWebGrid" %>
+<html>
+<head><title>LabelAssist - Categories</title>
+<script type="text/javascript" src="Scripts/LabelAssist.js"></script>
+</head>
+<body>
+<form id="Form1" method="post" runat="server">
+<table width="100%">
+	<tr>
+		<td><asp:Image id="AlreRiaLogo" runat="server" AlternateText="LabelAssist" /></td>
+		<td align="right"><asp:Label id="lblUser" runat="server" /><br />
+			<asp:HyperLink id="Label" runat="server" NavigateUrl="~/LabelAssist.aspx">Label</asp:HyperLink> |
+			<asp:HyperLink id="InternalLabel" runat="server" NavigateUrl="~/DynamicLabel.aspx">Other Label</asp:HyperLink> |
+			<asp:HyperLink id="Admin" runat="server" NavigateUrl="~/Customers.aspx">Admin</asp:HyperLink> |
+			<asp:HyperLink id="Logout" runat="server" NavigateUrl="~/Logout.aspx">Logout</asp:HyperLink></td>
+	</tr>
+</table>
+<asp:HyperLink id="HyperLink1" runat="server" NavigateUrl="~/Department.aspx">Departments</asp:HyperLink> |
+<asp:HyperLink id="HyperLink6" runat="server" NavigateUrl="~/Category.aspx">Categories</asp:HyperLink> |
+<asp:HyperLink id="HyperLink7" runat="server" NavigateUrl="~/DynamicLabel.aspx">Other Labels</asp:HyperLink>
+<h3><asp:Label id="Label5" runat="server" Text="Categories" /></h3>
+<igtbl:UltraWebGrid id="grdProduct" runat="server"><DisplayLayout AutoGenerateColumns="false"><Bands><igtbl:UltraGridBand><Columns>
+	<igtbl:UltraGridColumn Key="KPIID" BaseColumnName="KPIID" HeaderText="ID" />
+	<igtbl:UltraGridColumn Key="KPIMode" BaseColumnName="KPIMode" Hidden="true" />
+	<igtbl:UltraGridColumn Key="ProductID" BaseColumnName="ProductID" HeaderText="Category ID" />
+	<igtbl:UltraGridColumn Key="CustID" BaseColumnName="CustID" HeaderText="Department" />
+	<igtbl:UltraGridColumn Key="Description" BaseColumnName="Description" />
+	<igtbl:UltraGridColumn Key="Label" BaseColumnName="Label" />
+</Columns></igtbl:UltraGridBand></Bands></DisplayLayout></igtbl:UltraWebGrid>
+<table>
+	<tr><td><asp:Label id="lblName" runat="server" Text="Category ID" /></td>
+		<td><asp:TextBox id="txProductID" runat="server" MaxLength="10" Enabled="false" data-key="ProductID" data-required="category ID" /></td></tr>
+	<tr><td><asp:Label id="lblQuantity" runat="server" Text="Department" /></td>
+		<td><asp:DropDownList id="ddListCustomers" runat="server" Enabled="false" data-key="CustID" /></td></tr>
+	<tr><td><asp:Label id="lblDescr" runat="server" Text="Description" /></td>
+		<td><asp:TextBox id="txDescription" runat="server" MaxLength="128" Enabled="false" data-key="Description" /></td></tr>
+	<tr><td><asp:Label id="Label1" runat="server" Text="Label" /></td>
+		<td><asp:DropDownList id="ddListLabel" runat="server" data-key="Label" />
+			<asp:Button id="cmdFields" runat="server" Text="Get Fields" /> <asp:Label id="lblFields" runat="server" /></td></tr>
+</table>
+<asp:Button id="cmdAdd" runat="server" Text="Add" />
+<asp:Button id="cmdEdit" runat="server" Text="Edit" />
+<asp:Button id="cmdUpdate" runat="server" Text="Update" />
+<input type="button" id="cmdDelete" value="Delete" onclick="return fn_DeleteRow();" />
+<asp:Button id="cmdSave" runat="server" Text="Save" />
+<br /><asp:Label id="lblStatus" runat="server" />
+</form>
+</body>
+</html>
