@@ -144,14 +144,14 @@ namespace LabelAssist
                         case "U":
                             sDescr = oRow.Cells.FromKey("Description").Value.ToString();
                             oPermission = new Permission();
-                            if (oRow.Cells.FromKey("AddLabel").Value is true) oPermission.AddLabel = true;
-                            if (oRow.Cells.FromKey("AddCustomer").Value is true) oPermission.AddCustomer = true;
-                            if (oRow.Cells.FromKey("AddProduct").Value is true) oPermission.AddProduct = true;
-                            if (oRow.Cells.FromKey("LPSStatus").Value is true) oPermission.LPSStatus = true;
-                            if (oRow.Cells.FromKey("Printing").Value is true) oPermission.Printing = true;
-                            if (oRow.Cells.FromKey("UpdateCustomer").Value is true) oPermission.UpdateCustomer = true;
-                            if (oRow.Cells.FromKey("UpdateLabel").Value is true) oPermission.UpdateLabel = true;
-                            if (oRow.Cells.FromKey("UpdateProduct").Value is true) oPermission.UpdateProduct = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("AddLabel").Value)) oPermission.AddLabel = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("AddCustomer").Value)) oPermission.AddCustomer = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("AddProduct").Value)) oPermission.AddProduct = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("LPSStatus").Value)) oPermission.LPSStatus = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("Printing").Value)) oPermission.Printing = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("UpdateCustomer").Value)) oPermission.UpdateCustomer = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("UpdateLabel").Value)) oPermission.UpdateLabel = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("UpdateProduct").Value)) oPermission.UpdateProduct = true;
 
                             if (sRoleID.Equals("0"))
                             {

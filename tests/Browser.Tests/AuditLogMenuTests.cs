@@ -1,0 +1,45 @@
+using Xunit;
+
+namespace Browser.Tests
+{
+	/// <summary>AuditLog.aspx, whose Excel exporter's licence is refused, and the menu links that lead to
+	/// the admin pages.</summary>
+	[Collection("Site")]
+	public class AuditLogMenuTests
+	{
+		readonly SiteFixture site;
+
+		public AuditLogMenuTests(SiteFixture site) { this.site = site; }
+
+		[Fact]
+		public void AuditLog_EndsInTheExportersLicenseException()
+		{
+			using (var c = site.LoginAsAdmin())
+			{
+				c.Go("AuditLog.aspx");
+				Assert.Contains("System.ComponentModel.LicenseException", c.Driver.PageSource);
+				Assert.Contains("No licence is available for UltraWebGridExcelExporter.", c.Driver.PageSource);
+				Assert.False(c.Exists("grdLog_main"));
+			}
+		}
+
+		[Fact]
+		public void MenuLinks_LeadToEachPage()
+		{
+			using (var c = site.LoginAsAdmin())
+			{
+				c.Go("Products.aspx");
+				foreach (var link in new[] { "AdminMenu1_HyperLinkRoles:/Roles.aspx", "AdminMenu1_HyperLinkUser:/Users.aspx", "AdminMenu1_HyperLinkProduct:/Products.aspx", "AdminMenu1_HyperLinkAuditLog:/AuditLog.aspx" })
+				{
+					if (link.StartsWith("AdminMenu1_HyperLinkAuditLog"))
+						c.Go("Users.aspx");
+					c.Click(link.Split(':')[0]);
+					Assert.Equal(link.Split(':')[1], c.PagePath);
+				}
+				c.Go("Department.aspx");
+				c.Click("HyperLink6");
+				Assert.Equal("/Category.aspx", c.PagePath);
+			}
+		}
+	}
+}
