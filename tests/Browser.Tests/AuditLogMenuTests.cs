@@ -29,13 +29,11 @@ namespace Browser.Tests
 			using (var c = site.LoginAsAdmin())
 			{
 				c.Go("Products.aspx");
-				foreach (var link in new[] { "AdminMenu1_HyperLinkRoles:/Roles.aspx", "AdminMenu1_HyperLinkUser:/Users.aspx", "AdminMenu1_HyperLinkProduct:/Products.aspx", "AdminMenu1_HyperLinkAuditLog:/AuditLog.aspx" })
-				{
-					if (link.StartsWith("AdminMenu1_HyperLinkAuditLog"))
-						c.Go("Users.aspx");
-					c.Click(link.Split(':')[0]);
-					Assert.Equal(link.Split(':')[1], c.PagePath);
-				}
+				foreach (var link in new[] { "HyperLinkRoles", "/Roles.aspx", "HyperLinkUser", "/Users.aspx", "HyperLinkProduct", "/Products.aspx", "HyperLinkAuditLog", "/AuditLog.aspx" })
+					if (link.StartsWith("/"))
+						Assert.Equal(link, c.PagePath);
+					else
+						c.Click("AdminMenu1_" + link);
 				c.Go("Department.aspx");
 				c.Click("HyperLink6");
 				Assert.Equal("/Category.aspx", c.PagePath);
