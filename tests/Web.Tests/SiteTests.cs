@@ -151,24 +151,20 @@ namespace Web.Tests
 		/// <summary>The DOM of the page after headless Chromium loaded it (scripts from the site) and ran the script.</summary>
 		static string Chromium(string html, string baseUrl, string script)
 		{
-			string file = Path.Combine(Path.GetTempPath(), "web-test-" + System.Guid.NewGuid().ToString("N") + ".html");
-			File.WriteAllText(file, html.Replace("<head>", "<head><base href=\"" + baseUrl + "\">").Replace("</body>", "<script>" + script + "</script></body>"));
+			string file = Path.Combine(Path.GetTempPath(), "web-test-" + System.Guid.NewGuid().ToString("N"));
+			File.WriteAllText(file + ".html", html.Replace("<head>", "<head><base href=\"" + baseUrl + "\">").Replace("</body>", "<script>" + script + "</script></body>"));
 			try
 			{
-				var start = new System.Diagnostics.ProcessStartInfo("chromium", "--headless --no-sandbox --disable-gpu --dump-dom file://" + file)
-					{ UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-				using (var chromium = System.Diagnostics.Process.Start(start))
-				{
-					chromium.ErrorDataReceived += (s, e) => { };
-					chromium.BeginErrorReadLine();
-					string dom = chromium.StandardOutput.ReadToEnd();
-					chromium.WaitForExit(60000);
-					return dom;
-				}
+				// The DOM goes to a file (chromium's helper processes can outlive it and keep a pipe
+				// open), and the browser gets a profile of its own.
+				var chromium = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sh", "-c \"chromium --headless --no-sandbox --disable-gpu --user-data-dir="
+					+ file + ".profile --dump-dom file://" + file + ".html < /dev/null > " + file + ".dom 2>/dev/null\"") { UseShellExecute = false });
+				Assert.True(chromium.WaitForExit(120000), "chromium did not finish");
+				return File.ReadAllText(file + ".dom");
 			}
 			finally
 			{
-				File.Delete(file);
+				System.Diagnostics.Process.Start("rm", "-rf " + file + ".html " + file + ".dom " + file + ".profile").WaitForExit();
 			}
 		}
 
