@@ -87,6 +87,7 @@ namespace Browser.Tests
 		{
 			try { var _ = e.Enabled; return false; }
 			catch (StaleElementReferenceException) { return true; }
+			catch (UnknownErrorException x) when (x.Message.Contains("does not belong to the document")) { return true; }	// the page went while asked
 		}
 
 		public object Js(string script, params object[] args) { return Driver.ExecuteScript(script, args); }
