@@ -144,14 +144,14 @@ namespace LabelAssist
                         case "U":
                             sDescr = oRow.Cells.FromKey("Description").Value.ToString();
                             oPermission = new Permission();
-                            if (oRow.Cells.FromKey("AddLabel").Value != null) oPermission.AddLabel = true;
-                            if (oRow.Cells.FromKey("AddCustomer").Value != null) oPermission.AddCustomer = true;
-                            if (oRow.Cells.FromKey("AddProduct").Value != null) oPermission.AddProduct = true;
-                            if (oRow.Cells.FromKey("LPSStatus").Value != null) oPermission.LPSStatus = true;
-                            if (oRow.Cells.FromKey("Printing").Value != null) oPermission.Printing = true;
-                            if (oRow.Cells.FromKey("UpdateCustomer").Value != null) oPermission.UpdateCustomer = true;
-                            if (oRow.Cells.FromKey("UpdateLabel").Value != null) oPermission.UpdateLabel = true;
-                            if (oRow.Cells.FromKey("UpdateProduct").Value != null) oPermission.UpdateProduct = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("AddLabel").Value)) oPermission.AddLabel = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("AddCustomer").Value)) oPermission.AddCustomer = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("AddProduct").Value)) oPermission.AddProduct = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("LPSStatus").Value)) oPermission.LPSStatus = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("Printing").Value)) oPermission.Printing = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("UpdateCustomer").Value)) oPermission.UpdateCustomer = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("UpdateLabel").Value)) oPermission.UpdateLabel = true;
+                            if (Convert.ToBoolean(oRow.Cells.FromKey("UpdateProduct").Value)) oPermission.UpdateProduct = true;
 
                             if (sRoleID.Equals("0"))
                             {

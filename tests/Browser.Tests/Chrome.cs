@@ -87,8 +87,7 @@ namespace Browser.Tests
 		{
 			try { var _ = e.Enabled; return false; }
 			catch (StaleElementReferenceException) { return true; }
-			// Chromium may report a node of the unloaded page as an inspector error instead.
-			catch (UnknownErrorException e2) when (e2.Message.Contains("does not belong to the document")) { return true; }
+			catch (UnknownErrorException x) when (x.Message.Contains("does not belong to the document")) { return true; }	// the page went while asked
 		}
 
 		public object Js(string script, params object[] args) { return Driver.ExecuteScript(script, args); }
