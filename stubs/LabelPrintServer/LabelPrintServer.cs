@@ -70,6 +70,7 @@ namespace LabelPrintServer
 			}
 			catch (SocketException) { }    // the listener was stopped
 			catch (ObjectDisposedException) { }
+			catch (InvalidOperationException) { }    // Mono: the listener stopped while waiting
 		}
 
 		private void Serve(TcpClient client)
