@@ -199,8 +199,9 @@ CREATE OR REPLACE FUNCTION InternalLabelDelete(ID int) RETURNS void
 LANGUAGE sql AS $$ DELETE FROM InternalLabels WHERE ID = $1 $$;
 
 -- Message log (DBMessageLog); AddMsgLog returns the new entry's id.
-CREATE OR REPLACE FUNCTION AddMsgLog(Module text, MsgType text, UserName text, ServerName text, UserAgent text,
-    MachineDNS text, UserIP text, Auth text, Msg text) RETURNS int
+-- A request's user agent, host and address may be absent: those parameters default to null.
+CREATE OR REPLACE FUNCTION AddMsgLog(Module text, MsgType text, UserName text, ServerName text, UserAgent text DEFAULT NULL,
+    MachineDNS text DEFAULT NULL, UserIP text DEFAULT NULL, Auth text DEFAULT NULL, Msg text DEFAULT NULL) RETURNS int
 LANGUAGE sql AS $$
     INSERT INTO MessageLog (Module, MsgType, UserName, ServerName, UserAgent, MachineDNS, UserIP, Auth, Msg)
     VALUES ($1, $2, $3, $4, $5, $6, $7, $8, $9) RETURNING ID $$;
