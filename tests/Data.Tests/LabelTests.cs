@@ -61,6 +61,7 @@ namespace Data.Tests
 			Assert.True(DBMessageLog.CreateMessageLog(log));
 			log.LogType = MessageLogType.Role;
 			log.Message = "NewRole:R1";
+			log.UserAgent = null;	// a request without a User-Agent header
 			Assert.True(DBMessageLog.CreateMessageLog(log));
 
 			DataSet products = DBMessageLog.DS_GetMsgLog((int)MessageLogType.Product);
