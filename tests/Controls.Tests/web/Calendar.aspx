@@ -1,7 +1,7 @@
 <%@ Page Language="C#" %>
 <%@ Register TagPrefix="igsch" Namespace="Infragistics.WebUI.WebSchedule" Assembly="Infragistics.WebUI" %>
-<%-- Example for the calendar job: served by the site's host during the test run (the host comes with
-     the web site's issue). Picking a day posts back and the page shows the picked date. --%>
+<%-- Example for the calendar job: served by the site's host during the test run
+     (tests/Browser.Tests/ExamplePageTests.cs). Picking a day posts back and the page shows the picked date. --%>
 <script runat="server">
 	protected void Calendar1_ValueChanged(object sender, Infragistics.WebUI.WebSchedule.ValueChangedEventArgs e)
 	{
