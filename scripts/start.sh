@@ -31,7 +31,10 @@ sed -e "s/127\.0\.0\.1,1433;/127.0.0.1,$TDS_PORT;/" -e "s/\"Kali\.Quavifen\.LPSS
 	"$src/web.config" >"$RUN_DIR/site/web.config"
 
 rm -f "$RUN_DIR/fcgi.sock"
-setsid nohup fastcgi-mono-server4 --applications="/:$RUN_DIR/site" --socket=unix --filename="$RUN_DIR/fcgi.sock" \
+# ASP.NET's compiled pages and bin copies go to a temp folder of this start, so a rebuilt bin is
+# never compiled against stale copies left by an earlier start of the same site folder.
+rm -rf "$RUN_DIR/tmp"; mkdir -p "$RUN_DIR/tmp"
+TMPDIR=$RUN_DIR/tmp setsid nohup fastcgi-mono-server4 --applications="/:$RUN_DIR/site" --socket=unix --filename="$RUN_DIR/fcgi.sock" \
 	--printlog --loglevels=Standard >"$RUN_DIR/fastcgi.log" 2>&1 </dev/null &
 echo $! >"$RUN_DIR/fastcgi.pid"
 
