@@ -12,7 +12,7 @@ done
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 xml=$(mktemp)
 status=0
-mono "$runner" "${dlls[@]}" -noshadow -xml "$xml" || status=$?
+timeout 1500 mono "$runner" "${dlls[@]}" -noshadow -xml "$xml" || status=$?
 python3 - "$xml" <<'PY'
 import sys, xml.etree.ElementTree as ET
 runs = ET.parse(sys.argv[1]).getroot().findall("assembly")
