@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
 using System.Text;
+using Infragistics.WebUI.Shared;
 
 namespace Infragistics.WebUI.WebDataInput
 {
@@ -11,6 +12,7 @@ namespace Infragistics.WebUI.WebDataInput
 	/// (e.g. as embedded grid cells) by GetTxt with the current culture's number format, which
 	/// WebCurrencyEdit and WebPercentEdit override with their own patterns.
 	/// </summary>
+	[LicenseProvider(typeof(UltraLicenseProvider)), UltraLicense("WebDataInput.WebNumericEdit")]
 	public class WebNumericEdit : WebTextEdit
 	{
 		internal const string MinimumDecimalsID = "MinDecimals";

@@ -18,6 +18,7 @@ public class ControlsTests
 	{
 		Assert.Throws<LicenseException>(() => new WebTextEdit());
 		Assert.Throws<LicenseException>(() => new WebMaskEdit());
+		Assert.Throws<LicenseException>(() => new WebNumericEdit());
 		Assert.Throws<LicenseException>(() => new WebCurrencyEdit());
 		Assert.Throws<LicenseException>(() => new WebPercentEdit());
 	}
