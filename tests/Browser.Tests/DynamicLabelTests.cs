@@ -75,5 +75,24 @@ namespace Browser.Tests
 			Assert.Equal(ids[0] + "|N1;New;L1;01;2030;\n" + (int.Parse(ids[1]) + 1) + "|A0;A1;A2;A3;A4;",
 				site.Db.Query("SELECT ID, Data FROM InternalLabels WHERE CustID = 'DR' AND ProductID = 'DRV' ORDER BY ID"));
 		}
+
+		// The row's Values hold the fields in txtFields' order (Description;ndc;lot;xMonth;xYear); Vial has no quantity.
+		[Fact]
+		public void Print_OpensThePrintPageWithTheClickedRowsFields()
+		{
+			Setup("DP");
+			using (var c = site.LoginAsAdmin())
+			{
+				c.Go("DynamicLabel.aspx");
+				c.Select("ddCustID", "DP");
+				c.Click("cmdSearch");
+				c.ClickRow("grdLLMEntry", "N2;Gone;L2;02;2031;");
+				c.Press("cmdPrint");
+				c.Driver.SwitchTo().Window(c.Driver.WindowHandles.Last());
+				c.WaitFor("lblDescription");
+				Assert.Equal("/PrintLabel.aspx", c.PagePath);
+				Assert.Equal(new[] { "N2", "Gone", "" }, new[] { c.Find("lblDescription").Text, c.Find("lblNDC").Text, c.Find("lblQty").Text });
+			}
+		}
 	}
 }

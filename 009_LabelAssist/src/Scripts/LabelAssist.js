@@ -167,12 +167,19 @@ function fn_ValidateRows() {
 	return true;
 }
 
-// Opens the print popup for the clicked label row.
+// Opens the print popup for the clicked label row. A page with txtFields (DynamicLabel) keeps the
+// label's field values in the row's Values, in the order of the field names in txtFields ("A;B;").
 function print() {
-	var row = fn_SelectedRow();
+	var row = fn_SelectedRow(), names = document.forms[0].elements['txtFields'];
+	function value(key, field) {
+		if (!names)
+			return igGrid_getValue(row, key);
+		var i = names.value.split(';').indexOf(field);
+		return i < 0 ? '' : (igGrid_getValue(row, 'Values') || '').split(';')[i];
+	}
 	if (row)
-		window.open('PrintLabel.aspx?Descr=' + encodeURIComponent(igGrid_getValue(row, 'Description'))
-			+ '&NDC=' + encodeURIComponent(igGrid_getValue(row, 'NDC')) + '&Qty=' + encodeURIComponent(igGrid_getValue(row, 'Quantity')),
+		window.open('PrintLabel.aspx?Descr=' + encodeURIComponent(value('Description', 'Description'))
+			+ '&NDC=' + encodeURIComponent(value('NDC', 'ndc')) + '&Qty=' + encodeURIComponent(value('Quantity', 'quantity')),
 			'PrintLabel', 'width=640,height=480,resizable=yes');
 	return false;
 }
