@@ -271,11 +271,14 @@ namespace Infragistics.WebUI.UltraWebGrid.ExcelExport
 			{
 				try
 				{
-					// Only FormatException is caught, so an integer value beyond int range will
-					// throw OverflowException out of the export.
+					// A text value that does not parse as an int, or lies beyond int range, is
+					// left as the string.
 					result = int.Parse(textValue, NumberStyles.Number);
 				}
 				catch (System.FormatException)
+				{
+				}
+				catch (System.OverflowException)
 				{
 				}
 			}
@@ -332,6 +335,9 @@ namespace Infragistics.WebUI.UltraWebGrid.ExcelExport
 					result = long.Parse(textValue, NumberStyles.Number);
 				}
 				catch (System.FormatException)
+				{
+				}
+				catch (System.OverflowException)
 				{
 				}
 			}
