@@ -608,7 +608,7 @@ namespace Infragistics.WebUI.UltraWebGrid.ExcelExport
 					double tempDouble = double.NaN;
 					// Only footer text is parsed as a number. Text that fails to parse stays as a
 					// string, and so does any column that has an editor.
-					if (ExportCell.CellContext.Footer == this.mContext)
+					if (ExportCell.CellContext.Footer == this.mContext && null != cellText)
 					{
 						try
 						{
