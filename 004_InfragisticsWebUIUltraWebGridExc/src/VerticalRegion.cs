@@ -120,7 +120,7 @@ namespace Infragistics.WebUI.UltraWebGrid.ExcelExport
 				if (cellValue != votar && this.AreEqual(cellValue, votar, false))
 				{
 					// If we're going to lose our merge, commit our block.
-					if (Commit(rowIndex, votar, fmt) == true)
+					if (Commit(rowIndex, votar, LastCellFormat) == true)
 						StartRow = -1;
 				}
                 else if (rowIndex - LastRowIndex > 1)
