@@ -1646,6 +1646,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 			TemplateUpdateCellsHandler = passin.TemplateUpdateCellsHandler;
 			TemplateUpdateControlsHandler = passin.TemplateUpdateControlsHandler;
 			ValueListSelChangeHandler = passin.ValueListSelChangeHandler;
+			AfterRowUpdateHandler = passin.AfterRowUpdateHandler;
+			AfterSortColumnHandler = passin.AfterSortColumnHandler;
+			BeforeRowUpdateHandler = passin.BeforeRowUpdateHandler;
+			BeforeSortColumnHandler = passin.BeforeSortColumnHandler;
+			XmlHTTPResponseHandler = passin.XmlHTTPResponseHandler;
 
             // Returning this lets a caller write the copy and use the result in one expression.
             return this;
