@@ -247,6 +247,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             this.Prompt = gbSource.Prompt;
             this.Location = gbSource.Location;
             this.ShowBandLabels = gbSource.ShowBandLabels;            
+            this.Hidden = gbSource.Hidden;
 
             return this;
         }
