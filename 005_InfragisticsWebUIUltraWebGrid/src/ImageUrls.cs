@@ -560,7 +560,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			CollapseImage = passin.CollapseImage;
 			ExpandImage = passin.ExpandImage;
-			// CurrentEditRowImage is not copied and keeps this object's own value.
+			CurrentEditRowImage = passin.CurrentEditRowImage;
 			ImageDirectory = passin.ImageDirectory;
 			NewRowImage = passin.NewRowImage;
 			CurrentRowImage = passin.CurrentRowImage;
