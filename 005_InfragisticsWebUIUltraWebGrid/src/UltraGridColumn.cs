@@ -2261,9 +2261,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 				targetRow = rEnum.Current ;
 
 				// The enumerator is moved up to the row of the last hit, then one row further, so
-				// the search starts just after it. The row must still be reachable through this
-				// band's enumerator.
-				while (targetRow != grid.lastSearchedCell.Row)
+				// the search starts just after it.
+				while (targetRow != null && targetRow != grid.lastSearchedCell.Row)
 				{
 					rEnum.MoveNext() ;
 					targetRow = rEnum.Current ;
@@ -2315,7 +2314,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns></returns>
 		public UltraGridCell FindNext(string  lookingString)
 		{
-			this.Band.Layout.Grid.lookingString = lookingString ;
+			this.Band.Layout.Grid.lookingString = lookingString == null ? null : lookingString.ToLower(CultureInfo.CurrentCulture) ;
 
 			return this.FindNext() ;
 		}
@@ -2328,7 +2327,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns></returns>
 		public UltraGridCell FindNext(string lookingString, bool backward)
 		{
-			this.Band.Layout.Grid.lookingString = lookingString ;
+			this.Band.Layout.Grid.lookingString = lookingString == null ? null : lookingString.ToLower(CultureInfo.CurrentCulture) ;
 			this.Band.Layout.Grid.backwardSearch = backward ;
 
 			return this.FindNext() ;
@@ -2343,7 +2342,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns></returns>
 		public UltraGridCell FindNext(string lookingString, bool backward, bool findExact)
 		{
-			this.Band.Layout.Grid.lookingString = lookingString ;
+			this.Band.Layout.Grid.lookingString = lookingString == null ? null : lookingString.ToLower(CultureInfo.CurrentCulture) ;
 			this.Band.Layout.Grid.backwardSearch = backward ;
 			this.Band.Layout.Grid.findExact = findExact ;
 
@@ -2378,7 +2377,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					rowsEnum.MoveNext() ;
 					targetRow = rowsEnum.Current ;
-					if (rowsEnum.Current != this.Band.Layout.Grid.lastSearchedCell.Row)
+					if (targetRow != null && rowsEnum.Current != this.Band.Layout.Grid.lastSearchedCell.Row)
 						prevFounded = FindRowsBck(rowsEnum) ;
 					else
 					{
@@ -2739,7 +2738,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// there the length check of 9 as well. When no part has anything to save, null is
 			// returned instead of an array.
 			if (viewState != null || cellButtonState != null || cellState != null || selectedCellState != null || valueListState != null || 
-				validatorsState != null  || footerState != null || headerState != null || null != this.formulaErrorValue )
+				validatorsState != null  || footerState != null || headerState != null || null != this.formulaErrorValue || formulaErrorState != null )
 			{
 				object[]	stateArray = new object[9] ;
 
