@@ -3423,9 +3423,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			// Copy rows
 			this.rows = new RowsCollection(this.IsTrackingViewState);
-			// The rows are rooted at band 0 of the copy. This line reads Bands[0], so it needs at
-			// least one band.
-			this.rows.Band = this.Bands[0];
+			// The rows are rooted at band 0 of the copy when the copy has at least one band.
+			if (this.Bands.Count > 0)
+				this.rows.Band = this.Bands[0];
 			for (int i=0, n=passin.Rows.Count; i<n; i++)
 			{
 				this.Rows.Add(new UltraGridRow(this.IsTrackingViewState),true,false);
@@ -4094,7 +4094,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			// now again register the grid with the CalcManager
 			if (!notificationsSuspended)
-				this.ResumeCalcManagerNotifications();
+				this.Grid.RegisterWithCalcManager();
 		}
 
 		/// <summary>
