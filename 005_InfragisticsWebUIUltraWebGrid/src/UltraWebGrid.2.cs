@@ -652,9 +652,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                         break;
                     case "SortedColumns":
                         // The calc manager is detached while sorting and reattached at the end.
-                        // The event-pass branch leaves through `break` before the reattach, so
-                        // when fireEvents is true and a calc reference exists, CalcManager stays
-                        // null.
+                        // The event-pass branch reattaches it before leaving through `break`.
                         IUltraCalcManager calcManager = null;
 						
 						if (lo.HasCalcReference)
@@ -716,6 +714,8 @@ namespace Infragistics.WebUI.UltraWebGrid
                                         this.DataBind();
                                 }
                             }
+                            if (calcManager != null)
+                                this.CalcManager = calcManager;
                             break;
                         }
 
@@ -1103,14 +1103,11 @@ namespace Infragistics.WebUI.UltraWebGrid
                             {
                                 // This relies on the apply pass having already moved the column,
                                 // so that the column at newIndex is the moved one. When the
-                                // handler returns false, col is moved back to its old index.
-                                // Otherwise targetColumn is moved back.
+                                // handler cancels the move, col is moved back to its old index.
                                 UltraGridColumn targetColumn = lo.Bands[col.Band.Index].Columns[newIndex];
-                                if (!this.OnColumnMove(targetColumn, newIndex))
-                                    col.Move((Int32)change.OldValue);
-                                else
+                                if (this.OnColumnMove(targetColumn, newIndex))
                                 {
-                                    targetColumn.Move((Int32)change.OldValue);
+                                    col.Move((Int32)change.OldValue);
                                 }
                             }
                         }
