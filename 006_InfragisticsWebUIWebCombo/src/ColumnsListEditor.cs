@@ -109,9 +109,9 @@ namespace Infragistics.WebUI.WebCombo
 		/// <param name="e">The Event Args from the list's selection change event</param>
 		private void ValueChanged(object sender, EventArgs e)
 		{
-			if(edSvc != null)
+			if(edSvc != null && list.SelectedIndex >= 0)
 			{
-				// SelectedIndex is assumed to be a valid item index when the selection changes.
+				// A change to no selection, as raised when the list is cleared, is ignored.
 				pd.SetValue(webCombo, list.Items[list.SelectedIndex].ToString());
 				edSvc.CloseDropDown();
 			}
