@@ -276,7 +276,7 @@ namespace Infragistics.WebUI.WebCombo
 			if (rp.combo.TabIndex != -1)
 				w(" tabindex='" + rp.combo.TabIndex.ToString() + "'");
 			if(rp.combo.ToolTip != null && rp.combo.ToolTip.Length > 0)
-	           w(" title='" + rp.combo.ToolTip + "'");
+	           w(" title=\"" + System.Web.HttpUtility.HtmlEncode(rp.combo.ToolTip) + "\"");
             if (rp.combo.CssClass.Length != 0) w(" class=\"" + rp.combo.CssClass + "\"");
 			
 			w(" style='");
