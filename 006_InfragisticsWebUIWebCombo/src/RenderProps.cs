@@ -184,7 +184,7 @@ namespace Infragistics.WebUI.WebCombo
 				bool rowFound = false;
 				// Linear scan where the first matching row wins if several share the value. When
 				// DataValueField is null or empty, the value is always treated as not found.
-				if (DataValueField != null && DataValueField.Length > 0)
+				if (value != null && DataValueField != null && DataValueField.Length > 0)
 				{
 					foreach (UltraGridRow row in grid.Rows)
 					{
@@ -203,7 +203,7 @@ namespace Infragistics.WebUI.WebCombo
 				{
 					SelectedRow = null;
 					if (Editable)
-						DisplayValue = value.ToString();
+						DisplayValue = (value != null) ? value.ToString() : String.Empty;
 					else
 						DisplayValue = String.Empty;
 				}
@@ -780,11 +780,9 @@ namespace Infragistics.WebUI.WebCombo
 			if (clientSideEvents != null)
 				((IStateManager)clientSideEvents).TrackViewState();
 			if (_viewState != null)
-			{
 				((IStateManager)_viewState).TrackViewState();
-				if (HasStyle)
-					((IStateManager)Style).TrackViewState();
-			}
+			if (HasStyle)
+				((IStateManager)Style).TrackViewState();
 		}
 		#endregion ** IStateManager members
 
