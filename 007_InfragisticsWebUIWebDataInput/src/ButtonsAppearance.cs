@@ -456,11 +456,10 @@ namespace Infragistics.WebUI.WebDataInput
 		/// Resets the object properties to their default values (sets them to null).
 		/// </summary>
 		public void Reset() {
-			// With no bag created, nothing was ever set through the plain properties, so the
-			// method returns without touching the styles.
-			if(this.viewState == null)
-				return;
-			viewState.Clear();
+			// With no bag created, nothing was ever set through the plain properties, so only
+			// the styles need resetting.
+			if(this.viewState != null)
+				viewState.Clear();
 			if ( this.buttonStyle != null ) {
 				this.buttonStyle.Reset( true );
 			}
