@@ -508,11 +508,10 @@ namespace Infragistics.WebUI.WebDataInput {
 				// Remove comma off the end of the editor in the designer
 				val = val.Trim();
 				int i = val.Length - 1;
-				while (( i = i - 1 ) > 0) {
-					if ( val[i] == ',' || val[i] == ' ') {
-						val = val.Substring(0, i);
-					}
+				while ( i >= 0 && ( val[i] == ',' || val[i] == ' ' )) {
+					i = i - 1;
 				}
+				val = val.Substring(0, i + 1);
 			}
 			ViewState.Add( id, val );
 		}
