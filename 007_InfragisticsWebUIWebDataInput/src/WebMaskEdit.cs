@@ -789,8 +789,8 @@ namespace Infragistics.WebUI.WebDataInput
 					mask.Append((char) f);
 					if(j < oldRaw.Length)
 						f = FilterChar(f, oldRaw, j);
-					else if(j < init.Length)
-						f = FilterChar(f, init, j);
+					else if(mask.Length - 1 < init.Length)
+						f = FilterChar(f, init, mask.Length - 1);
 					++j;
 				}
 				else
