@@ -1122,9 +1122,9 @@ namespace Infragistics.WebUI.WebDataInput
 		[ EditorBrowsable( EditorBrowsableState.Never ) ]
 		public virtual void RenderProps( StringBuilder str )
 		{
-			// The text is written as a quoted script string literal, with backslashes and double
-			// quotes escaped.
-			str.Append( '"' ).Append( WebTextEdit.ToClientString( this.Text ) ).Append( '"' );
+			// The text is written as a quoted script string literal, with backslashes, double
+			// quotes, line breaks and '<' escaped.
+			str.Append( '"' ).Append( WebTextEdit.ToClientString( this.Text ).Replace( "\r", "\\r" ).Replace( "\n", "\\n" ).Replace( "\u2028", "\\u2028" ).Replace( "\u2029", "\\u2029" ).Replace( "<", "\\x3C" ) ).Append( '"' );
 		}
 
 		#region Internal methods - view states
