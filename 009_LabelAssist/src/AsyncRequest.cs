@@ -25,9 +25,11 @@ namespace LabelAssist
 				string reqType = Result.ReqestType as string;
 				string val = Result.AsyncState as string;
 
-				string rtn = Result.CheckMaster(reqType.Trim(), val.Trim());
+				if (reqType != null && val != null) {
+					string rtn = Result.CheckMaster(reqType.Trim(), val.Trim());
 
-				Result.Context.Response.Write(rtn);
+					Result.Context.Response.Write(rtn);
+				}
 			} finally {
 				Result.Complete();
 			}
