@@ -54,7 +54,8 @@ namespace LabelAssist
 			switch ( sType ) {
 				case "pwd":
 					string[] sws_value = sValue.Split(new Char[] {';'});
-					bExist = DBSecurity.ValidUser(sws_value[0].ToString().Trim(), sws_value[1].ToString().Trim());
+					if (sws_value.Length > 1)
+						bExist = DBSecurity.ValidUser(sws_value[0].ToString().Trim(), sws_value[1].ToString().Trim());
 					break;
 				case "role": 
 					bExist = DBSecurity.ValidRole(sValue); 
