@@ -33,7 +33,7 @@ namespace LabelAssist
             paramName.Value = sUserName;
             command.Parameters.Add(paramName);
 
-            SqlParameter paramPass = new SqlParameter("@Password", SqlDbType.NVarChar, 20);
+            SqlParameter paramPass = new SqlParameter("@Password", SqlDbType.NVarChar, 50);
             paramPass.Value = sPasswordd;
             command.Parameters.Add(paramPass);
 

@@ -41,6 +41,9 @@ namespace Data.Tests
 			DBSecurity.ChangePasswordForLoggedOnUser("pwduser", "new");
 			Assert.True(DBSecurity.ValidUser("pwduser", "new"));
 			Assert.False(DBSecurity.ValidUser("pwduser", "old"));
+			// the change allows 50 characters, so the login must take as many
+			DBSecurity.ChangePasswordForLoggedOnUser("pwduser", "a-longer-pass-phrase-of-32-chars");
+			Assert.True(DBSecurity.ValidUser("pwduser", "a-longer-pass-phrase-of-32-chars"));
 		}
 
 		[Fact]
