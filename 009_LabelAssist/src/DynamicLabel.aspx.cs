@@ -293,6 +293,7 @@ namespace LabelAssist
 		private void ddCustID_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			LoadCategory();
+			LoadLabel();
 		}
 
 		private void CreateControls()

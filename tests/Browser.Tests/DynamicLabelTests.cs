@@ -31,6 +31,7 @@ namespace Browser.Tests
 		public void Department_ListsItsCategories_AndTheCategoryLabelsFieldsAreInputs()
 		{
 			Setup("DL");
+			Setup("DN");
 			using (var c = site.LoginAsAdmin())
 			{
 				c.Go("DynamicLabel.aspx");
@@ -46,6 +47,10 @@ namespace Browser.Tests
 				// a category whose label the print server lacks: no boxes, the server's error shown
 				Assert.Empty(Fields(c));
 				Assert.StartsWith("ERROR !!! Error:Unknown label", c.Find("lblStatus").Text);
+				// another department shows its own first category's rows and fields, not the last ones
+				c.Select("ddCustID", "DN");
+				Assert.Equal(2, c.Rows("grdLLMEntry").Count);
+				Assert.Equal(5, Fields(c).Length);
 			}
 		}
 
