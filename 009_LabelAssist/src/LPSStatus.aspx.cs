@@ -123,7 +123,7 @@ namespace LabelAssist
 			ConfigInfo cf=null;
 			cf =(ConfigInfo) Global.hascollection[siteid];
 
-			if(cf !=null)
+			if(cf !=null && lc != null)
 			{
 				//Login to LPS 
 				if(!lc.LoggedIn)
