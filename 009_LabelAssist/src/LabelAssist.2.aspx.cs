@@ -232,7 +232,8 @@ namespace LabelAssist
 			//Stores the Permissions details to Session variable
 			LabelMenu1.PermissionSettings = permsettings;
 
-			this.MasterMenuSettings(permsettings);
+			if(permsettings != null)
+				this.MasterMenuSettings(permsettings);
 
 
 		}
