@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Web;
 using System.Net;
+using System.Net.Sockets;
 using System.Configuration;
 using System.Threading;
 
@@ -91,7 +92,7 @@ namespace LabelAssist
 				log.ServerName = httpContext.Request.ServerVariables["SERVER_NAME"];
 				log.UserAgent = httpContext.Request.UserAgent;
 				log.UserIP = httpContext.Request.UserHostAddress;
-				log.UserMachineDNS = Dns.GetHostByAddress(httpContext.Request.UserHostAddress).HostName;
+				log.UserMachineDNS = httpContext.Request.UserHostAddress;
 				log.UserName = httpContext.User.Identity.Name;
 				log.Module = sModule;
 
@@ -101,6 +102,10 @@ namespace LabelAssist
 
 		private static void ThreadLog(Object obj) {
 			MessageLog log = (MessageLog)obj;
+			try {
+				log.UserMachineDNS = Dns.GetHostByAddress(log.UserIP).HostName;
+			} catch (SocketException) {
+			}
 			DBMessageLog.CreateMessageLog(log);
 		}
 		#endregion
