@@ -49,7 +49,7 @@ namespace LabelAssist
 
 			if (AddLabel && AddCustomer && AddProduct && Printing && 
 				UpdateLabel && UpdateCustomer && UpdateProduct && LPSStatus)
-				IsAdmin = false;
+				IsAdmin = true;
 		}
 
 		/// <summary>
