@@ -107,7 +107,8 @@ namespace LabelAssist
 
                 if (!IsPostBack)
                 {
-                    ListPrinters();
+                    if (lc != null)
+                        ListPrinters();
 				    SecuritySettings();
                 }
             }
