@@ -301,7 +301,8 @@ namespace LabelAssist
 
 			//Open the Label
 			bool bRes = false;
-			bRes = lc.SetLabel(cInfo.LabelsPath + ddListLabel.SelectedItem.Text.Trim());
+			if (ddListLabel.SelectedItem != null)
+				bRes = lc.SetLabel(cInfo.LabelsPath + ddListLabel.SelectedItem.Text.Trim());
 
 			//Set other Parameters from the Config info
 			lc.LabelDtd = cInfo.LabelDtd;
