@@ -131,6 +131,12 @@ namespace LabelAssist
             string sDescr;
             Permission oPermission;
 
+            oPermission = (Permission) Session["Perm"];
+            if (oPermission == null)
+                oPermission = GetPermissions();
+            if (oPermission == null || !oPermission.IsAdmin)
+                return;
+
             foreach (UltraGridRow oRow in this.grdRoles.Rows)
             {
                 if (oRow.Cells.FromKey("KPIMode").Value != null)
