@@ -582,8 +582,8 @@ namespace Quavifen.LLMControl
 		protected const int FIELD_TYPE = 3;
 		protected const int DATA_STORE = 4;
 		/// <summary>
-		/// Number of rows GetPrinters scans in the server's printer list, independent of the
-		/// array's actual size.
+		/// Maximum printer count; GetPrinters scans every row of the server's printer list
+		/// instead.
 		/// </summary>
 		protected const int MAX_PRINTER_COUNT = 499;
 		protected const int PRINT_NUMBER = 0;
@@ -785,9 +785,8 @@ namespace Quavifen.LLMControl
 				if(iValidPrinters > 0)
 				{
 					iPrinterList = new int[iValidPrinters];
-					// Walks a fixed 499 rows; if the server list has fewer rows, the index throws
-					// and is reported through the catch below.
-					for(; iIndexPointer < MAX_PRINTER_COUNT; iIndexPointer++)
+					// Walks every row of the server's printer list.
+					for(; iIndexPointer < (m_strPrinterList.GetUpperBound(0) + 1); iIndexPointer++)
 					{
 						if((m_strPrinterList[iIndexPointer, PRINT_NUMBER] != null) && 
 							(m_strPrinterList[iIndexPointer, PRINT_NUMBER] != "") &&
