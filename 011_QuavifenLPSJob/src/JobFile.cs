@@ -272,9 +272,8 @@ namespace Quavifen.LPSJob
 		{
 			int maxlength =0;
 			int i = FindFieldIndexByName(strFieldName);
-			// A match at index 0 is treated like "not found" because FindFieldIndexByName also
-			// returns 0 when nothing matches.
-			if (i > 0)
+			// FindFieldIndexByName also returns 0 when nothing matches, so the name is checked.
+			if (string.Compare(GetFieldName(i), strFieldName, true) == 0)
 			{
 				maxlength = GetFieldMaxLength(i);
 			}
@@ -285,8 +284,8 @@ namespace Quavifen.LPSJob
 		{
 			int iIndex = -1;
 			int i = FindFieldIndexByName(strFieldName);
-			// A field at index 0 therefore yields -1, the same as an unknown name.
-			if (i>0)
+			// An index of 0 is only kept when the first field's name really matches.
+			if (string.Compare(GetFieldName(i), strFieldName, true) == 0)
 			{
 				iIndex = i;
 			}
