@@ -273,7 +273,8 @@ namespace LPSHandler
 
         public void RegisterLPSEventHandler(LPSClient.LPSEventHandler handler)
         {
-            lpsClient.RegisterLPSEventHandler(handler);
+            if (lpsClient != null)
+                lpsClient.RegisterLPSEventHandler(handler);
         }
 
         private void OnLPSEvent(object sender, LPSEventArgs e)
@@ -424,10 +425,9 @@ namespace LPSHandler
         //Sets data into a field name that we want to print
         public void SetFieldData(string strFieldName, string strData)
         {
-            int nMaxLenField = m_llmClient.GetFieldMaxLength(strFieldName);
             if (m_llmClient != null && LoggedIn)
             {
-                
+                int nMaxLenField = m_llmClient.GetFieldMaxLength(strFieldName);
                 m_llmClient.SetData(strFieldName, strData);
             }
         }
@@ -465,7 +465,7 @@ namespace LPSHandler
             // Any other job number, including an earlier one, gives an empty string.
             if (m_nJobNumber == nJobNumber)
             {
-                if (m_bXMLResponsePrintJob == true)
+                if (m_bXMLResponsePrintJob == true && m_prtJobRsp != null)
                 {
                     // capture XML contents
                     byte[] bXmlBytes = Encoding.Default.GetBytes(m_prtJobRsp.XmlData);
