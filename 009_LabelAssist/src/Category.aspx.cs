@@ -296,7 +296,8 @@ namespace LabelAssist
 			}
 			bool SetSuccessful = false;
           
-			SetSuccessful=LPSHandler.SetLabel(info.LabelsPath + ddListLabel.SelectedItem.Text.Trim());
+			if(ddListLabel.SelectedItem != null)
+				SetSuccessful=LPSHandler.SetLabel(info.LabelsPath + ddListLabel.SelectedItem.Text.Trim());
 			LPSHandler.LabelDtd=info.LabelDtd;
 			LPSHandler.StandardPrintJob=true;
 			lblFields.Text="";
