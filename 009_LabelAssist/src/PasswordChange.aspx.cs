@@ -142,7 +142,8 @@ namespace LabelAssist
 			this.Label.Text=System.Configuration.ConfigurationSettings.AppSettings.Get("LabelMenu").Trim();
 
 			//Validations
-			MasterMenuSettings(perm);
+			if(perm != null)
+				MasterMenuSettings(perm);
 			
 
 		}
