@@ -204,6 +204,12 @@ namespace LabelAssist
 			bool bApproved;
 			string sRoleName;
 
+			Permission oPerm = (Permission)Session["Perm"];
+			if (oPerm == null)
+				oPerm = GetPermissions();
+			if (oPerm == null || !oPerm.IsAdmin)
+				return;
+
 			foreach (UltraGridRow oRow in this.grdUser.Rows)
 			{
 				if (oRow.Cells.FromKey("KPIMode").Value != null)
