@@ -290,6 +290,8 @@ namespace LabelAssist
 			LlmClientHandler LPSHandler=null;
 			LPSHandler = (LlmClientHandler) Session["LPSHandler"];
 			ConfigInfo info = (ConfigInfo)Global.hascollection[siteid];
+			if(LPSHandler == null)
+				return;
 			if( !LPSHandler.LoggedIn)
 			{
 				LPSHandler.LoginToLPS(info.LPSServerIP,int.Parse(info.LPSServerPort));

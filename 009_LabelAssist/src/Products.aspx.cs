@@ -295,6 +295,8 @@ namespace LabelAssist
 			LPSHandler.LlmClientHandler lc = null;
 			lc = (LPSHandler.LlmClientHandler)Session["LPSHandler"];
 			ConfigInfo cInfo = (ConfigInfo)Global.hascollection[siteid];
+			if (lc == null)
+				return;
 			
 			if (!lc.LoggedIn)
 				lc.LoginToLPS(cInfo.LPSServerIP, int.Parse(cInfo.LPSServerPort));
