@@ -113,9 +113,9 @@ namespace LabelAssist
 				if (gridRow.Cells.FromKey("KPIMode").Value != null)
 				{
 					strUserName = gridRow.Cells.FromKey("UserName").Value.ToString();
-					strFName = gridRow.Cells.FromKey("Description").Value.ToString();
-					strLName = gridRow.Cells.FromKey("Description").Value.ToString();
-					strOccupation = gridRow.Cells.FromKey("Description").Value.ToString();
+					strFName = gridRow.Cells.FromKey("FirstName").Value.ToString();
+					strLName = gridRow.Cells.FromKey("LastName").Value.ToString();
+					strOccupation = gridRow.Cells.FromKey("Occupation").Value.ToString();
 					strPwd = gridRow.Cells.FromKey("Password").Value.ToString();
 					strEmail = gridRow.Cells.FromKey("Email").Value.ToString();
 					bApproved = System.Convert.ToBoolean(gridRow.Cells.FromKey("Approved").Value.ToString());
