@@ -1325,8 +1325,8 @@ namespace Quavifen.LLMControl
 			int iRet = 0, iIndex = 0;
 
 			iIndex = m_listJobs.GetJobFileByIndex(m_iCurrentJob).FindFieldIndexByName(strFieldName);
-			// An unknown name returns 0, not -1, so a missing field cannot be told apart from a
-			// field of length 0.
+			// An unknown name returns 0, so a missing field cannot be told apart from a field of
+			// length 0.
 			if(iIndex >= 0)
 			{
 				iRet = m_listJobs.GetJobFileByIndex(m_iCurrentJob).GetFieldMaxLength(iIndex);

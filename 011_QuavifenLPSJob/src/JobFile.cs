@@ -234,7 +234,7 @@ namespace Quavifen.LPSJob
 		public string GetFieldName(int iFieldNum)
 		{
 			string	strRef = "";
-			if (iFieldNum < m_iFieldCount)
+			if (iFieldNum >= 0 && iFieldNum < m_iFieldCount)
 			{
 				if(m_strLabelData != null)
 				{
@@ -272,7 +272,6 @@ namespace Quavifen.LPSJob
 		{
 			int maxlength =0;
 			int i = FindFieldIndexByName(strFieldName);
-			// FindFieldIndexByName also returns 0 when nothing matches, so the name is checked.
 			if (string.Compare(GetFieldName(i), strFieldName, true) == 0)
 			{
 				maxlength = GetFieldMaxLength(i);
@@ -284,7 +283,6 @@ namespace Quavifen.LPSJob
 		{
 			int iIndex = -1;
 			int i = FindFieldIndexByName(strFieldName);
-			// An index of 0 is only kept when the first field's name really matches.
 			if (string.Compare(GetFieldName(i), strFieldName, true) == 0)
 			{
 				iIndex = i;
@@ -293,12 +291,12 @@ namespace Quavifen.LPSJob
 		}
 
 		/// <summary>
-		/// Case-insensitive match on FIELD_NAME. Returns 0 both for the first field and when no
-		/// field matches. Throws if strFieldName or a stored name is null.
+		/// Case-insensitive match on FIELD_NAME. Returns -1 when no field matches. Throws if
+		/// strFieldName or a stored name is null.
 		/// </summary>
 		public int FindFieldIndexByName(string strFieldName)
 		{
-			int i=0,j=0;
+			int i=-1,j=0;
 			if (m_strLabelData != null)
 			{
 				for(;j< m_iFieldCount;j++)

@@ -100,6 +100,7 @@ namespace Printing.Tests
 			Assert.Equal(new[] { "Description", "ndc", "lot", "xMonth", "xYear" }, lc.GetFieldNames());
 			Assert.Equal(30, lc.GetFieldMaxLen("Description"));
 			Assert.Equal(13, lc.GetFieldMaxLen("ndc"));
+			Assert.Equal(0, lc.GetFieldMaxLen("NoSuchField"));
 			lc.LogoutOfLPS();
 		}
 
