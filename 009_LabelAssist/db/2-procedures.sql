@@ -167,9 +167,10 @@ LANGUAGE sql AS $$
     SELECT ID, NULL, ProductID, Description, NDC, Quantity, Misc FROM Labels
     WHERE $1 IS NULL OR CustID = $1 ORDER BY ID $$;
 
-CREATE OR REPLACE FUNCTION getLabelList() RETURNS TABLE ("KPIID" int, "KPIMode" varchar,
-    "ProductID" varchar, "Description" varchar, "NDC" varchar, "Quantity" varchar, "Misc" varchar)
-LANGUAGE sql AS $$ SELECT * FROM getLabelListByCustID(NULL) $$;
+DROP FUNCTION IF EXISTS getLabelList();
+CREATE OR REPLACE FUNCTION getLabelList(CustID text DEFAULT NULL, ProdID text DEFAULT NULL) RETURNS TABLE ("KPIID" int,
+    "KPIMode" varchar, "ProductID" varchar, "Description" varchar, "NDC" varchar, "Quantity" varchar, "Misc" varchar)
+LANGUAGE sql AS $$ SELECT * FROM getLabelListByCustID($1) l WHERE $2 IS NULL OR l."ProductID" = $2 $$;
 
 CREATE OR REPLACE FUNCTION CreateNewLabel(CustID text, ProdID text, Descr text, NDC text, Qty text, Misc text) RETURNS void
 LANGUAGE sql AS $$

@@ -43,7 +43,8 @@ namespace LabelAssist
 			using( SqlConnection conn = GetConnection(Global.DBConnectionString(Utility.GetSiteID)) )
 			{
 				ds = SqlHelper.ExecuteDataset(conn,
-					CommandType.StoredProcedure, "getLabelList");
+					CommandType.StoredProcedure, "getLabelList",
+					new SqlParameter("@CustID", sCustID), new SqlParameter("@ProdID", cProdID));
 			}
 			return ds;
 		}

@@ -14,19 +14,20 @@ namespace Data.Tests
 		public void LabelsAreCreatedListedUpdatedAndDeleted()
 		{
 			DBLabel.CreateNewLabel("C300", "P300", "Tablets 10mg", "12345-678", "30", "keep dry");
-			DataRow row = DatabaseFixture.Row(DBLabel.DS_GetLabels("C300", "Kali"), "ProductID", "P300");
+			DataRow row = DatabaseFixture.Row(DBLabel.DS_GetLabels("C300", "P300"), "ProductID", "P300");
 			Assert.Equal("KPIID", row.Table.Columns[0].ColumnName);
 			Assert.Equal(System.DBNull.Value, row["KPIMode"]);
 			Assert.Equal("Tablets 10mg", row["Description"]);
 			Assert.Equal("30", row["Quantity"]);
+			Assert.Null(DatabaseFixture.Row(DBLabel.DS_GetLabels("C300", "P301"), "ProductID", "P300"));
 
 			DBLabel.UpdateLabel("C300", "P300", "Tablets 20mg", "12345-678", "60", "", Id(row));
-			row = DatabaseFixture.Row(DBLabel.DS_GetLabels("C300", "Kali"), "ProductID", "P300");
+			row = DatabaseFixture.Row(DBLabel.DS_GetLabels("C300", "P300"), "ProductID", "P300");
 			Assert.Equal("Tablets 20mg", row["Description"]);
 			Assert.Equal("60", row["Quantity"]);
 
 			DBLabel.DeleteLabel("C300", "P300", Id(row)); // argument order as LabelAssist.aspx passes it
-			Assert.Null(DatabaseFixture.Row(DBLabel.DS_GetLabels("C300", "Kali"), "ProductID", "P300"));
+			Assert.Null(DatabaseFixture.Row(DBLabel.DS_GetLabels("C300", "P300"), "ProductID", "P300"));
 		}
 
 		[Fact]
