@@ -133,10 +133,11 @@ namespace Web.Tests
 			Assert.Contains(string.Format("calSelectedDate = '01/{0:00}/{1}'", month, year), cal.Html);
 			Assert.Contains("return ReturnDate();", cal.Tag("btnReturnDate")["onclick"]);
 
+			b.Get("calPopup/CalendarPopup.aspx?FormName=Form2&CtrlMM=a&CtrlYY=b&Curr=,");	// another popup meanwhile
 			var day = new System.DateTime(year, month, 15);
 			cal = b.Post(cal, null, new Dictionary<string, string> { { "__EVENTTARGET", "myCalendar" },
 				{ "__EVENTARGUMENT", (day - new System.DateTime(2000, 1, 1)).Days.ToString() } });
-			Assert.Contains(string.Format("calSelectedDate = '15/{0:00}/{1}'", month, year), cal.Html);
+			Assert.Contains(string.Format("calFormName = 'Form1', calCtrlMM = 'txtExpMM', calCtrlYY = 'txtExpYYY', calSelectedDate = '15/{0:00}/{1}'", month, year), cal.Html);
 
 			// In a browser: the button opens the popup without posting the page, and the popup's OK
 			// button writes the month and year into the opener's boxes.

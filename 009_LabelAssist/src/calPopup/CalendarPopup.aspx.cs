@@ -12,13 +12,13 @@ namespace calPopup
 	{
 		protected System.Web.UI.HtmlControls.HtmlInputButton btnReturnDate;
 		protected System.Web.UI.HtmlControls.HtmlInputButton btnCloseWindow;
-		public static string  strFormName;
-		public static string strCtrlMM;
-		public static string strCtrlYY;
+		public string  strFormName;
+		public string strCtrlMM;
+		public string strCtrlYY;
 		protected System.Web.UI.WebControls.Calendar myCalendar;
-		public static string strSelectedDate;
-		public static string strSelectedMM;
-		public static string strSelectedYY; 
+		public string strSelectedDate;
+		public string strSelectedMM;
+		public string strSelectedYY; 
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -40,12 +40,12 @@ namespace calPopup
 				}
 				myCalendar.SelectedDate = ctrlDate;
 				myCalendar.VisibleDate = ctrlDate;
-
-				strSelectedDate = myCalendar.SelectedDate.ToString("dd/MM/yyyy");                                                
-				strFormName = Request.QueryString["FormName"];
-				strCtrlMM = Request.QueryString["CtrlMM"];
-				strCtrlYY = Request.QueryString["CtrlYY"];
 			}
+			// Per request: each popup keeps its own form, boxes and date across its post-backs.
+			strSelectedDate = myCalendar.SelectedDate.ToString("dd/MM/yyyy");                                                
+			strFormName = Request.QueryString["FormName"];
+			strCtrlMM = Request.QueryString["CtrlMM"];
+			strCtrlYY = Request.QueryString["CtrlYY"];
 		}
 
 		#region Web Form Designer generated code
