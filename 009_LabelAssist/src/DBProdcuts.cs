@@ -35,7 +35,7 @@ namespace LabelAssist
         {
             DataSet ds = null;
             SqlConnection conn = GetConnection(Global.DBConnectionString(Utility.GetSiteID));
-            ds = SqlHelper.ExecuteDataset(conn, CommandType.StoredProcedure, "ds_GetProducts");
+            ds = SqlHelper.ExecuteDataset(conn, CommandType.StoredProcedure, "ds_GetCategory");
             if (conn != null) conn.Dispose();
             return ds;
         }

@@ -65,6 +65,7 @@ namespace Data.Tests
 			DataRow row = DatabaseFixture.Row(DBCategory.DS_GetAllCategory(), "ProductID", "CAT1");
 			Assert.Equal("D200", row["CustID"]);
 			Assert.Null(DatabaseFixture.Row(DBProdcuts.DS_GetAllProdcuts(), "ProductID", "CAT1"));
+			Assert.NotNull(DatabaseFixture.Row(DBProdcuts.DS_GetProdCategory(), "ProductID", "CAT1"));
 			Assert.Equal(new[] { "CAT1" }, DBCategory.GetCategoryForDepeartment("D200", true));
 			Assert.Equal(new[] { "vial" }, DBCategory.GetCategoryLabels("D200", true));
 
