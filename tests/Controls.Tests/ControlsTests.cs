@@ -47,6 +47,12 @@ public class ControlsTests
 		Assert.Equal(Color.Red, buttonCopy.Style.BackColor);
 		Assert.Equal(Color.Blue, buttonCopy.HoverStyle.BorderDetails.ColorTop);
 
+		DropButton styled = new DropButton();
+		styled.Style.BackColor = Color.Red;	// the style exists before tracking, no other setting made
+		((IStateManager)styled).TrackViewState();
+		styled.Style.BackColor = Color.Green;
+		Assert.Equal(Color.Green, RoundTrip<DropButton>(styled).Style.BackColor);
+
 		ClientSideEvents events = new ClientSideEvents();
 		events.TrackViewState();
 		events.InitializeCombo = "onInit";
