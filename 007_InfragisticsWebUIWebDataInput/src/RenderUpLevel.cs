@@ -1400,7 +1400,7 @@ namespace Infragistics.WebUI.WebDataInput
             un = r.Bottom;
             str.Append(un.IsEmpty ? "0" : un.ToString(CultureInfo.InvariantCulture)).Append(" ");
             un = r.Left;
-            str.Append(un.IsEmpty ? "0" : un.ToString(CultureInfo.InvariantCulture));
+            str.Append(un.IsEmpty ? "0" : un.ToString(CultureInfo.InvariantCulture)).Append(";");
         }
 
         protected override void RenderAttributes(StringBuilder str, System.Web.UI.WebControls.WebControl owner)
