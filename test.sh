@@ -11,8 +11,14 @@ for proj in tests/*/*.csproj; do
 done
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 xml=$(mktemp)
-status=0
-timeout 1500 mono "$runner" "${dlls[@]}" -noshadow -xml "$xml" || status=$?
+# Mono's timer thread can crash while the runner unloads a test assembly's AppDomain, leaving the
+# runner spinning after the tests finished; the run is then killed and made once more.
+for attempt in 1 2; do
+	status=0
+	timeout 600 mono "$runner" "${dlls[@]}" -noshadow -xml "$xml" || status=$?
+	[ "$status" = 124 ] || break
+	echo "the test runner did not exit; running the tests again" >&2
+done
 python3 - "$xml" <<'PY'
 import sys, xml.etree.ElementTree as ET
 runs = ET.parse(sys.argv[1]).getroot().findall("assembly")
